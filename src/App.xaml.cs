@@ -1,0 +1,6 @@
+using System.Windows;
+
+namespace Raldelio {
+    public partial class App : Application {
+    }
+}

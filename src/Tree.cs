@@ -1,0 +1,319 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace Raldelio
+{
+    public class Tree : BaseData
+    {
+        public const string TYPE_CODE = "TREE";
+
+        protected static ReadOnlyCollection<string> TreeTable = Database.TreeTable;
+        protected static ReadOnlyCollection<string> JPNTreeTable = Database.JPNTreeTable;
+        protected static ReadOnlyCollection<string> ForestTreeTable = Database.ForestTreeTable;
+        protected static ReadOnlyCollection<string> TreeTreeTable = Database.TreeTreeTable;
+        protected static ReadOnlyCollection<string> TreeNodeTable = Database.TreeNodeTable;
+
+        protected Forest my_forest;
+        /// <summary>
+        /// The forest stays null unless set elsewhere, because the constructor and Clone never
+        /// assign it.
+        /// </summary>
+        public Forest MyForest { get => my_forest; }
+
+        public Tree() 
+        {
+        }
+        /// <summary>
+        /// The copy is always a plain Tree, even when called on a TransitionTree, since Clone
+        /// builds it with new Tree().
+        /// </summary>
+        public Tree Clone()
+        {
+            var clone = new Tree();
+            base.WhenCloningCopyTo(clone);
+
+            return clone;
+        }
+
+        public static Tree CreateForId(string id, Forest forest = null)
+        {
+            return (Tree)TypeDecoder.ItemForId(TYPE_CODE, id, forest);
+        }
+
+        // ノード
+        public NodeList getNodes()
+        {
+            NodeList nodelist2 = new NodeList();
+            foreach (Node node in searchNodes())
+                foreach (Node nodex in node.searchParents())
+                    nodelist2.CheckOfExistenceAndInsert(nodex);
+            return nodelist2;
+        }
+        protected virtual IEnumerable<Node> searchNodes()
+        {
+            string[] sqlitejoin = new string[]
+            {
+                JPNTreeTable[0],
+                Database.InnerJoin(TreeNodeTable, TreeTable, "id", "tree_id"),
+                Database.InnerJoin(Database.NodeTable, TreeNodeTable, "id", "destination_id"),
+                TreeTable.Index(Database.COLUMN_ID)+"=?",
+            };
+            using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
+            {
+                SQLiteJoin sj = new SQLiteJoin(sc, sqlitejoin);
+                sj.Run(new[] { Id });
+                // The base tree takes nodes straight from the join, with no tag or text, unlike
+                // TransitionTree which gives each node a tag.
+                while (sj.Reader())
+                    yield return Node.CreateForId(JPNTreeTable.Index(Database.COLUMN_DESTINATION_ID));
+                
+                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Database.TransitionTreeForestTable,
+                    Database.COLUMN_FOREST + "=?", "", "", new[] { JPNTreeTable.Index(Database.COLUMN_FOREST_ID) });
+
+                while (rr.Reader())
+                    foreach (var node in Forest.CreateForId(rr[Database.COLUMN_FOREST_ID]).searchNodes())
+                        yield return node;
+            }
+        }
+        // 林
+        public ForestList getForests()
+        {
+            ForestList forestlist2 = new ForestList();
+            foreach (Forest forest in searchForests())
+                foreach (Forest fx in forest.searchParents())
+                    forestlist2.CheckOfExistenceAndInsert(fx);
+            return forestlist2;
+        }
+
+        protected virtual IEnumerable<Forest> searchForests()
+        {
+            string[] sqlitejoin = new string[]
+            {
+                JPNTreeTable.Index(Database.COLUMN_FOREST_ID),
+                Database.LeftOuterJoin(Database.ForestTreeTable[0], Database.OldForestTable[0], Database.COLUMN_FOREST_ID, Database.COLUMN_FOREST),
+                Database.ForestTable.Index(Database.COLUMN_ID),
+            };
+            using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
+            {
+                SQLiteJoin sj = new SQLiteJoin(sc, sqlitejoin);
+                sj.Run(new[] { Id });
+                while (sj.Reader())
+                {
+                    // An empty first column means the tree has no forest. A single empty forest is
+                    // returned and the search stops, so later rows are ignored.
+                    if (sj[0] == "") // 林データが無い場合
+                    {
+                        yield return Database.emptyForest;
+                        yield break;
+                    }
+                    // An empty second column marks a forest that branched partway and has no
+                    // parent record, so the forest itself is searched as well as the one in the
+                    // third column.
+                    if (sj[1] == "") // 途中で分岐した林ならparentの記録がない
+                        foreach (var forest in Forest.CreateForId(sj[0]).searchForests())
+                            yield return forest;
+                    foreach (var forest in Forest.CreateForId(sj[2]).searchForests())
+                        yield return forest;
+                }
+            }
+        }
+        /// <summary>
+        /// Direct parents come from the forest-tree table. Tree-tree links are then resolved by
+        /// each linked tree's own type, which for the base Tree adds nothing.
+        /// </summary>
+        public TreeList getParentTrees()
+        {
+            TreeList treelist2 = new TreeList();
+            // Forest-table results are inserted first, so they keep the earlier positions when
+            // both sources return the same id.
+            foreach (Tree tree in searchParentTrees(ForestTreeTable))
+                treelist2.CheckOfExistenceAndInsert(tree);
+            foreach (Tree tree in searchParentTrees(TreeTreeTable))
+                foreach (Tree treex in tree.searchMyTypeParentTrees(this))
+                    treelist2.CheckOfExistenceAndInsert(treex);
+            return treelist2;
+        }
+        public TreeList getChildTrees()
+        {
+            TreeList treelist2 = new TreeList();
+            foreach (Tree tree in searchChildTrees(ForestTreeTable))
+                treelist2.CheckOfExistenceAndInsert(tree);
+            foreach (Tree tree in searchChildTrees(TreeTreeTable))
+                foreach (Tree treex in tree.searchMyTypeChildTrees(this))
+                    treelist2.CheckOfExistenceAndInsert(treex);
+            return treelist2;
+        }
+        /// <summary>
+        /// The base implementation is empty on purpose, and subclasses that link trees to trees
+        /// override it.
+        /// </summary>
+        protected virtual IEnumerable<Tree> searchMyTypeParentTrees(Tree tree)
+        {
+            yield break;
+        }
+        protected virtual IEnumerable<Tree> searchMyTypeChildTrees(Tree tree)
+        {
+            yield break;
+        }
+        protected virtual Tree CreateMyTypeTreeForId(string id, Forest forest)
+        {
+            return CreateForId(id, forest);
+        }
+        /// <summary>
+        /// Finds rows whose text id is this tree. When the remarks name a text, the parent id is
+        /// read from the remarks slot at COLUMN_DESTINATION_ID and not from the tree_id column.
+        /// </summary>
+        protected IEnumerable<Tree> searchParentTrees(ReadOnlyCollection<string> Table)
+        {
+            string[] sqlitejoin = new string[]
+            {
+                Table.Index(Database.COLUMN_REMARKS),
+                Table.Index(Database.COLUMN_TREE_ID),
+            };
+            using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
+            {
+                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TEXT_ID + "=?", "", "", sqlitejoin, new[] { Id });
+                while (rr.Reader())
+                {
+                    string remarks = rr[sqlitejoin[0]];
+                    string treeid;
+                    var check = remarks.Split(Database.SEMICOLON);
+                    // Presence is tested at the COLUMN_TEXT slot while the value is read at the
+                    // COLUMN_DESTINATION_ID slot, so the remarks must hold both positions.
+                    if (check.HasContents(Database.COLUMN_TEXT))
+                    {
+                        treeid = check[Database.COLUMN_DESTINATION_ID.Int()];
+                    }
+                    else
+                        treeid = rr[sqlitejoin[1]];
+
+                    yield return CreateForId(treeid);
+                }
+            }
+        }
+        /// <summary>
+        /// Finds rows owned by this tree, reading the child id from the remarks when they are
+        /// present.
+        /// </summary>
+        protected IEnumerable<Tree> searchChildTrees(ReadOnlyCollection<string> Table)
+        {
+            string[] sqlitejoin2 = new string[]
+            {
+                Table.Index(Database.COLUMN_REMARKS),
+                Table.Index(Database.COLUMN_TEXT_ID),
+                Table.Index(Database.COLUMN_END),
+            };
+            using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
+            {
+                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TREE_ID+"=?","","",sqlitejoin2, new[] { Id });
+                while (rr.Reader())
+                {
+                    string remarks = rr[sqlitejoin2[0]];
+                    string textid;
+                    string end = rr[sqlitejoin2[2]];
+                    var check = remarks.Split(Database.SEMICOLON);
+                    if (check.HasContents(Database.COLUMN_TEXT))
+                    {
+                        textid = check[Database.COLUMN_DESTINATION_ID.Int()];
+                    }
+                    else
+                        textid = rr[sqlitejoin2[1]];
+
+                    // Rows with a non-empty end value are skipped, so only links that are still
+                    // open count as children.
+                    if (end == "")
+                        yield return CreateForId(textid);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The list keeps insertion order. Duplicates are only blocked through the CheckOfExistence
+    /// methods, which compare by Id and not by reference.
+    /// </summary>
+    public class TreeList
+    {
+        public List<Tree> Self { get; } = new List<Tree>();
+        public int Count { get => Self.Count; }
+        /// <summary>
+        /// Throws on an empty list.
+        /// </summary>
+        public Tree First { get => Self[0]; }
+        public IEnumerable<Tree> Read()
+        {
+            for (int i = 0; i < Count; ++i)
+                yield return Self[i];
+        }
+        public Tree Index(int num)
+        {
+            return Self[num];
+        }
+        public TreeList Clone()
+        {
+            TreeList list = new TreeList();
+            foreach (var item in Self)
+                list.Add(item);
+            return list;
+        }
+        public void Clear()
+        {
+            Self.Clear();
+        }
+        public void Add(Tree tree)
+        {
+            Self.Add(tree);
+        }
+        /// <summary>
+        /// Inserting without an index puts the tree at the front, the same as Unshift.
+        /// </summary>
+        public void Insert(Tree tree)
+        {
+            Insert(0,tree);
+        }
+        public void Insert(int index, Tree tree)
+        {
+            Self.Insert(index, tree);
+        }
+        public void Unshift(Tree tree)
+        {
+            Self.Insert(0,tree);
+        }
+        public void Remove(Tree tree)
+        {
+            Self.Remove(tree);
+        }
+        public bool CheckOfExistence(Tree tree)
+        {
+            foreach (var tr in Self)
+                if (tr.Id == tree.Id)
+                    return true;
+            return false;
+        }
+        /// <summary>
+        /// Returns false and leaves the list unchanged when a tree with the same Id is already
+        /// present.
+        /// </summary>
+        public bool CheckOfExistenceAndInsert(Tree tree)
+        {
+            if (CheckOfExistence(tree))
+                return false;
+            Add(tree); ;
+            return true;
+        }
+        /// <summary>
+        /// Requires the tree to be listed by Id and to be a TransitionTree itself;
+        /// CheckOfExistenceAndForest is its complement.
+        /// </summary>
+        public bool CheckOfExistenceAndType(Tree tree)
+        {
+            return CheckOfExistence(tree) && tree is TransitionTree;
+        }
+        public bool CheckOfExistenceAndForest(Tree tree)
+        {
+            return CheckOfExistence(tree) && !(tree is TransitionTree);
+        }
+    }
+}
