@@ -14,6 +14,7 @@ namespace Raldelio
         /// <summary>
         /// Held as Object, so every reader has to cast it to the concrete card type it expects.
         /// </summary>
+        public static MainWindow window;
         public static Object card;
         public static ForestList forests;
 

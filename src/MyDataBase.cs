@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.SQLite;
+using System.IO;
 
 namespace Raldelio {
     /// <summary>
@@ -19,6 +20,26 @@ namespace Raldelio {
         /*
          * メソッド
          */
+        // コンストラクタ: CardDataBase.DBPath のデータベースに接続する
+        public MyDataBase() {
+            db_path = CardDataBase.DBPath;
+            conn = Connect(db_path);
+        }
+
+        // 接続を開く。まだ無いファイルには Schema.sql のテーブルを作る
+        public static SQLiteConnection Connect(string path) {
+            bool is_new = !File.Exists(path);
+            var connection = new SQLiteConnection("Data Source=" + path);
+            connection.Open();
+            if(is_new) {
+                using(var stream = typeof(MyDataBase).Assembly.GetManifestResourceStream("Schema.sql"))
+                using(var reader = new StreamReader(stream))
+                using(var command = new SQLiteCommand(reader.ReadToEnd(), connection))
+                    command.ExecuteNonQuery();
+            }
+            return connection;
+        }
+
         // 接続を切る
         public void Close() { 
             conn.Close();
