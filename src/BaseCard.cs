@@ -81,6 +81,10 @@ namespace Raldelio {
             get { return name; }
             set { name = value; }
         }
+        public string Form {
+            get { return form; }
+            set { form = value; }
+        }
         public string UserName {
             get { return user_name; }
             set { user_name = value; }
@@ -199,14 +203,14 @@ namespace Raldelio {
             text_color = false;
 
             CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
             CardTrimmingImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
         }
 
         // チャンクデータ系メソッド
-        // チャンクデータを抜き出す
-        public byte[] getChunkData() {
-            return Chunk.Read("test2.png");
+        // チャンクデータを抜き出す (saveImage で保存したファイルから)
+        public byte[] getChunkData(string file_pass) {
+            return Chunk.Read(file_pass + @"/" + name + ".png");
         }
         // int型を０～255までの２つの数で表現する
         protected byte[] intTo2Byte(int? num) {
@@ -228,6 +232,9 @@ namespace Raldelio {
         // チャンクデータから情報を取得する
         protected virtual void setChunkData(byte[] data) {
 
+        }
+        public void readChunkData(byte[] data) {
+            setChunkData(data);
         }
 
         // 画像保存
@@ -267,8 +274,7 @@ namespace Raldelio {
 
         }
         /// <summary>
-        /// fillBaseRGB ends by pointing CardImage at CardBase, and fillEdgeRGB then replaces
-        /// CardBase, so only the edge layer reaches the returned image.
+        /// The base colours with the edge layer laid over them.
         /// </summary>
         public System.Windows.Media.ImageSource returnBaseImageSource() {
             fillBaseRGB();
@@ -313,15 +319,14 @@ namespace Raldelio {
             fillRGB(NameX1, NameY1, NameX2, NameY2, BaseColor[0], BaseColor[1], BaseColor[2]);
             fillRGB(FormX1, FormY1, FormX2, FormY2, BaseColor[0], BaseColor[1], BaseColor[2]);
             fillRGB(StatusX1, StatusY1, StatusX2, StatusY2, BaseColor[0], BaseColor[1], BaseColor[2]);
-
-            // After this line CardImage and CardBase refer to the same bitmap, and the base fills
-            // drawn above are dropped.
-            CardImage = CardBase;
         }
         protected void fillEdgeRGB() {
-            // Starts from a fresh white bitmap. Filling the whole card in the edge colour and then
-            // whitening the inner area from 3 to width-4 leaves a 3-pixel border.
+            // Draws on a fresh white bitmap (CardBase). Filling the whole card in the edge colour and
+            // then whitening the inner area from 3 to width-4 leaves a 3-pixel border. The layer is
+            // then laid over CardImage with its white pixels left transparent.
+            var image = CardImage;
             CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardImage = CardBase;
             using(Graphics g = Graphics.FromImage(CardBase)) {
                 g.Clear(System.Drawing.Color.White);
             }
@@ -332,17 +337,21 @@ namespace Raldelio {
             fillRGB(FormX1, FormY1, FormX2, FormY2, EdgeColor[0], EdgeColor[1], EdgeColor[2]);
             fillRGB(StatusX1, StatusY1, StatusX2, StatusY2, EdgeColor[0], EdgeColor[1], EdgeColor[2]);
 
-            CardImage = CardBase;
+            CardImage = image;
+            using(Graphics g = Graphics.FromImage(CardImage)) {
+                ImageAttributes attributes = new ImageAttributes();
+                attributes.SetColorKey(System.Drawing.Color.White, System.Drawing.Color.White);
+                g.DrawImage(CardBase, new Rectangle(0, 0, CARD_WIDTH, CARD_HEIGHT), 0, 0, CARD_WIDTH, CARD_HEIGHT, GraphicsUnit.Pixel, attributes);
+            }
         }
         protected void fillFrameRGB() {
             CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardImage = CardBase;
             using(Graphics g = Graphics.FromImage(CardBase)) {
                 g.Clear(System.Drawing.Color.White);
             }
             CardBase.UnlockBits(CardBase.LockBits(new Rectangle(0, 0, CardBase.Width, CardBase.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
             fillRGB(0, 0, CARD_WIDTH - 1, CARD_HEIGHT - 1, FrameColor[0], FrameColor[1], FrameColor[2]);
-
-            CardImage = CardBase;
         }
         protected virtual void fillTextAreaRGB() {
 
@@ -667,6 +676,18 @@ namespace Raldelio {
                 Font font = new Font(font_name, font_size, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
 
                 g2.DrawString(str, font, new SolidBrush(System.Drawing.Color.FromArgb(r, g, b)), rect, strFormat);
+            }
+            CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
+        }
+        // 文字列を(x1, y1)-(x2, y2)の中に折り返して描画する
+        protected void drawTextAreaString(string str, int x1, int y1, int x2, int y2, string font_name, int font_size, int r, int g, int b) {
+            using(Graphics g2 = Graphics.FromImage(CardImage)) {
+                g2.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
+                RectangleF rect = new RectangleF(x1, y1, x2 - x1, y2 - y1);
+
+                Font font = new Font(font_name, font_size, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
+
+                g2.DrawString(str, font, new SolidBrush(System.Drawing.Color.FromArgb(r, g, b)), rect);
             }
             CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
         }

@@ -79,7 +79,7 @@ namespace Raldelio {
         public static ReadOnlyCollection<string> KankyoTagTable;
 
         // プロパティ
-        public static string DBPath { get; set; }
+        public static string DBPath { get; set; } = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Raldelio.db");
 
         /*
          * メソッド

@@ -121,7 +121,11 @@ namespace Raldelio
     /// </summary>
     public partial class Setting2CreatedBy : Page
     {
-        
+        public Setting2CreatedBy()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Clears both text fields, so the next card starts with an empty creator and flag.
         /// </summary>
@@ -165,6 +169,13 @@ namespace Raldelio
 
         public int[] attack_point;
         public int[] difence_point;
+
+        public ObservableCollection<BindingNumber> DisplayPoints { get; } = new ObservableCollection<BindingNumber>();
+
+        public Setting2Status()
+        {
+            InitializeComponent();
+        }
 
         
         public void SettingFormCombo()
@@ -266,6 +277,11 @@ namespace Raldelio
 
         public void setCollection(ObservableCollection<BindingNumber> collection, int num)
         {
+            // 1 から num までの番号を加える
+            for (int i = 1; i <= num; i++)
+            {
+                collection.Add(new BindingNumber { Value = i });
+            }
         }
 
 

@@ -54,14 +54,13 @@ namespace Raldelio {
                 // The length is cast to byte, so a payload longer than 255 bytes is recorded with
                 // a wrapped length.
                 b[0x71] = (byte)data.Length;
+                new byte[] { (byte)'z', (byte)'p', (byte)'d', (byte)'a' }.CopyTo(b, 0x74);
                 for(int i = 0; i < data.Length; i++) {
                     b[i + 0x78] = data[i];
                 }
-                // Copies the original tail shifted by 8 plus the payload length. a[i - 8] reads
-                // from the original only when the payload is empty. With a 12-byte payload, the
-                // first copied byte comes from a[0x78], not from a[0x74].
-                for(int i = 0x74 + 8; i < a.Length + data.Length + 8; i++) {
-                    b[i] = a[i - 8];
+                // Copies the original tail from a[0x74], shifted by 8 plus the payload length.
+                for(int i = 0x74 + 8 + data.Length; i < a.Length + data.Length + 8; i++) {
+                    b[i] = a[i - 8 - data.Length];
                 }
             }
 

@@ -15,6 +15,10 @@ namespace Raldelio {
         public static readonly DependencyProperty MyTetProperty =
             DependencyProperty.Register("MyText", typeof(string), typeof(ColorPickerButton));
 
+        public ColorPickerButton() {
+            InitializeComponent();
+        }
+
         public Color CurrentColor {
             get => Pallet.CurrentColor;
             set {

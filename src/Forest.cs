@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Raldelio
 {
-    public class BaseData
+    public class BaseData : CacheData
     {
 
         /// <summary>
@@ -30,6 +30,20 @@ namespace Raldelio
         public string DisplayStr { get; set; }
 
         public string SortStr { get; set; }
+
+        /// <summary>
+        /// 表示文字列を regex_displaystr の %t に入れた名前。DisplayStr が無ければ null
+        /// </summary>
+        public string DataName => DisplayStr == null ? null : regex_displaystr.Replace(REGEX_STR, DisplayStr);
+
+        /// <summary>
+        /// 系統木・遷移木でのこのデータの向き。0 は無し、PedigreeName / TransitionName の番号
+        /// </summary>
+        public int Pedigree { get; set; }
+        public int Transition { get; set; }
+
+        public static string[] PedigreeName = { "", TagTypes.PareChil.TagText, TagTypes.ChilPare.TagText };
+        public static string[] TransitionName = { "", TagTypes.Transition1.TagText, TagTypes.Transition2.TagText };
 
 
 
@@ -66,6 +80,64 @@ namespace Raldelio
         public static bool checkDataType(BaseData data)
         {
             return data is BaseData;
+        }
+
+        public static CacheData GetCacheData(string id)
+        {
+            Cache.TryGetValue(id, out CacheData data);
+            return data;
+        }
+
+        /// <summary>
+        /// id のデータ。キャッシュに無ければ表から読み、保存された種類 (type 列) で作ってキャッシュに入れる。無ければ null
+        /// </summary>
+        public static BaseData SelectForId(int id)
+        {
+            var data = GetCacheData(id.ToString()) as BaseData;
+            if (data == null)
+                selectRow(id, rr => data = TypeDecoder.Create(rr[Database.COLUMN_TYPE]));
+            return data;
+        }
+
+        /// <summary>
+        /// id の行を探し、make が返すデータに読み込んでキャッシュに入れる
+        /// </summary>
+        protected static void selectRow(int id, Func<RowReader, BaseData> make)
+        {
+            using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
+            {
+                foreach (var table in Database.DataTables)
+                {
+                    sc.SelectReadOnlyCollectionDefault(out RowReader rr, table, table.Index(Database.COLUMN_ID) + "=?", "", "", new[] { id });
+                    if (rr.Reader())
+                    {
+                        var data = make(rr);
+                        if (data != null)
+                        {
+                            data.setData(rr);
+                            Cache[id.ToString()] = data;
+                        }
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// 表の一行から値を読み込む
+        /// </summary>
+        protected virtual void setData(RowReader rr)
+        {
+            Id = int.Parse(rr[Database.COLUMN_ID]);
+            DisplayStr = rr[Database.COLUMN_TEXT];
+            SortStr = rr[Database.COLUMN_SORT_STR];
+        }
+
+        public void WhenCloningCopyTo(BaseData data)
+        {
+            data.Id = Id;
+            data.DisplayStr = DisplayStr;
+            data.SortStr = SortStr;
         }
     }
 
@@ -133,7 +205,7 @@ namespace Raldelio
         {
             var forests = new ForestList();
             // Matches the exact GroupTree type only; subclasses of GroupTree are skipped.
-            getTrees().Where(tree => tree.GetType() == typeof(GroupTree))
+            getTrees().Read().Where(tree => tree.GetType() == typeof(GroupTree))
                 .Select(tree => ((GroupTree)tree))
                 .ToList()
                 .ForEach(tree =>
@@ -145,6 +217,35 @@ namespace Raldelio
             return forests;
         }
 
+        /// <summary>
+        /// この林 (林の無い林なら無し)
+        /// </summary>
+        public IEnumerable<Forest> searchForests()
+        {
+            if (Id >= 0)
+                yield return this;
+        }
+
+        /// <summary>
+        /// この林と、林の表で親になっている林
+        /// </summary>
+        public IEnumerable<Forest> searchParents()
+        {
+            yield return this;
+            var rows = new SqliteQueryStringLibrary().GetAproxDuplicate(Database.ForestForestTable, Database.COLUMN_FOREST_ID, Id.ToString());
+            foreach (var value in rows)
+                yield return CreateForId(value[0]);
+        }
+
+        /// <summary>
+        /// この林の木のノード
+        /// </summary>
+        public IEnumerable<Node> searchNodes()
+        {
+            foreach (var tree in getTrees().Read())
+                foreach (var node in tree.GetAll())
+                    yield return node;
+        }
     }
 
 
@@ -263,6 +364,20 @@ namespace Raldelio
             }
             return result;
         }
+
+        /// <summary>
+        /// forest と同じ林 (SortStr) を除いたそれぞれに action をする
+        /// </summary>
+        public void AverageFilter(Forest forest, Action<Forest> action)
+        {
+            foreach (var f in Read().ToList())
+            {
+                if (f.SortStr != forest.SortStr)
+                {
+                    action(f);
+                }
+            }
+        }
     }
 
     public class GroupTree : Tree
@@ -276,7 +391,7 @@ namespace Raldelio
         /// These tables are loaded once, when the GroupTree type is first initialised, from
         /// StringData sheets under fixed keys; a missing key throws at that point.
         /// </summary>
-        protected static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTable = StringData.Depth2SheetList["GROUP_TREE"];
+        public static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTable = StringData.Depth2SheetList["GROUP_TREE"];
 
 
         protected static System.Collections.ObjectModel.ReadOnlyCollection<string> JPNTreeTable = StringData.Depth2SheetList["日本のグループ木"];
@@ -294,6 +409,7 @@ namespace Raldelio
         public GroupTree()
         {
             _data_type = TYPE_CODE;
+            regex_displaystr = TREE_REGEXSTR;
             DisplayStr = "";
         }
 
@@ -344,8 +460,8 @@ namespace Raldelio
         }
 
         /// <summary>
-        /// Each match is recorded in Parents as a side effect of enumeration; Insert decides
-        /// whether repeats are kept.
+        /// This tree is a parent when its row lists the given tree. Each match is recorded in
+        /// Parents as a side effect of enumeration; Insert decides whether repeats are kept.
         /// </summary>
         protected override IEnumerable<Tree> searchMyTypeParentTrees(Tree tree)
         {
@@ -353,7 +469,7 @@ namespace Raldelio
             {
                 if (isIndirectlyList(tree, this, resultString))
                 {
-                    foreach (var searchTree in StringData.CreateTrees(resultString))
+                    foreach (var searchTree in new Tree[] { this })
                     {
                         this.Parents.Insert(searchTree);
                         yield return searchTree;

@@ -11,10 +11,11 @@ namespace Raldelio
     /// </summary>
     public partial class MainWindow : NavigationWindow
     {
+        public static MainWindow window;
+
         /// <summary>
         /// Held as Object, so every reader has to cast it to the concrete card type it expects.
         /// </summary>
-        public static MainWindow window;
         public static Object card;
         public static ForestList forests;
 
@@ -50,5 +51,41 @@ namespace Raldelio
         /// at once.
         /// </summary>
         public static System.Windows.Media.Brush WindowBackground { get; set; }
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            window = this;
+            CardDataBase.setTables();
+
+            setting0_page = new CreateSetting0();
+            setting1_page = new CreateSetting1();
+            setting1_inline1 = new Setting1Inline1();
+            setting1_inline2 = new Setting1Inline2();
+            setting1_inline3 = new Setting1Inline3();
+            setting1_inline4 = new Setting1Inline4();
+            setting2_page = new CreateSetting2();
+            setting2_base = new Setting2Base();
+            setting2_image = new Setting2Image();
+            setting2_trimming = new Setting2Trimming();
+            setting2_status = new Setting2Status();
+            setting2_createdby = new Setting2CreatedBy();
+            select_type_page = new SelectTypePage();
+            setting2_name = new Setting2Name();
+            setting2_text = new Setting2Text();
+            setting_program_page = new SettingProgramPage();
+            setting_t1 = new SettingT1();
+            setting_t2 = new SettingT2();
+            setting_s_page = new CreateSettingS1();
+            setting_s2_page = new CreateSettingS2();
+            print_select_page = new PrintSelect();
+
+            // 保存されたテーマとウィンドウの大きさ
+            Raldelio.Title.ChangeTheme();
+            if (Config.ReadBool("reSizeWindow"))
+                SettingProgramPage.Read();
+
+            Navigate(new Raldelio.Title());
+        }
     }
 }

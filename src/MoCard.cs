@@ -26,15 +26,12 @@ namespace Raldelio {
         public string BeforeName {
             get; set;
         }
+        public int MType { get; set; }
         public int MaximumPoint => 128;
         /// <summary>
         /// 4 points are taken per MType. MType 10 leaves 128 - 40 = 88.
         /// </summary>
         public int SkillPoint => 128 - MType * 4;
-        public string Form {
-            get { return form; }
-            set { form = value; }
-        }
         public Tag SuperTag1 { get; set; }
 
         public Tag SuperTag2 { get; set; }
@@ -94,7 +91,7 @@ namespace Raldelio {
             user_name = "";
 
             CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
             CardTrimmingImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
         }
         // チャンクデータ系メソッド
@@ -108,9 +105,6 @@ namespace Raldelio {
                 num = byte2ToInt(data[i * 4 + 2], data[i * 4 + 3]);
                 difence[i] = num;
             }
-        }
-        public void readChunkData(byte[] data) {
-            setChunkData(data);
         }
 
         // 図を描画するメソッド

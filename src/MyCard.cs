@@ -31,12 +31,6 @@ namespace Raldelio {
 
         public Tag Tag4 { get; set; }
 
-        /// <summary>
-        /// This hides TypeCard.Effect. setChunkData writes the base effect field, while
-        /// fillTextAreaRGB reads this property.
-        /// </summary>
-        public new string Effect { get; set; }
-
         // 名前と効果を合体した画像を返すメソッド
         public System.Windows.Media.ImageSource returnNameAndTextImageSource() {
             drawName();
@@ -76,54 +70,7 @@ namespace Raldelio {
         // 図を描画するメソッド
         // タグを描画する
         public override void drawStrTags() {
-            List<Tag> alltags = new List<Tag>();
-            if(Tag1 != null) alltags.Add(Tag1);
-            if(Tag2 != null) alltags.Add(Tag2);
-            if(Tag3 != null) alltags.Add(Tag3);
-            if(Tag4 != null) alltags.Add(Tag4);
-            if(alltags.Count > 0) {
-                var tags = alltags.ToArray();
-                using(Graphics g = Graphics.FromImage(CardImage)) {
-                    Font font1;
-                    // A tag name containing '●' switches to the bold font. The first line is sized
-                    // for the longer of the first two tags.
-                    if(tags[0].TagName.Count(c => (char)c == '●') > 0) {
-                        font1 = new Font("源ノ角ゴシック JP Bold", tagsFontSize(Math.Max(tags[0].TagName.Count(), tags.Length == 1 ? 0 : tags[1].TagName.Count())), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
-                    } else {
-                        font1 = new Font("源ノ角ゴシック JP Normal", tagsFontSize(Math.Max(tags[0].TagName.Count(), tags.Length == 1 ? 0 : tags[1].TagName.Count())), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
-                    }
-                    RectangleF rect1 = new RectangleF(StatusX1, Tag1Y, StatusX2 - StatusX1, 56);
-                    g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                    SolidBrush br1 = new SolidBrush(System.Drawing.Color.FromArgb(tags[0].TagColors[0], tags[0].TagColors[1], tags[0].TagColors[2]));
-                    StringFormat strFormat = new StringFormat();
-                    strFormat.LineAlignment = StringAlignment.Center;
-                    strFormat.Alignment = StringAlignment.Center;
-                    SizeF sizeF = g.MeasureString(tags[0].TagName, font1);
-                    // A tag whose measured width reaches the status area width is left undrawn
-                    // rather than clipped.
-                    if(sizeF.Width < (StatusX2 - StatusX1)) {
-                        g.DrawString(tags[0].TagName, font1, br1, rect1);
-                    }
-                    if(tags.Length >= 2) {
-                        Font font2;
-                        if(tags[1].TagName.Count(c => (char)c == '●') > 0) {
-                            font2 = new Font("源ノ角ゴシック JP Bold", tagsFontSize(tags[1].TagName.Count()), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
-                        } else {
-                            font2 = new Font("源ノ角ゴシック JP Normal", tagsFontSize(tags[1].TagName.Count()), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
-                        }
-                        RectangleF rect2 = new RectangleF(StatusX1, Tag2Y, StatusX2 - StatusX1, 56);
-                        SolidBrush br2 = new SolidBrush(System.Drawing.Color.FromArgb(tags[1].TagColors[0], tags[1].TagColors[1], tags[1].TagColors[2]));
-                        StringFormat strFormat2 = new StringFormat();
-                        strFormat2.LineAlignment = StringAlignment.Center;
-                        strFormat2.Alignment = StringAlignment.Center;
-                        sizeF = g.MeasureString(tags[1].TagName, font2);
-                        if(sizeF.Width < (StatusX2 - StatusX1)) {
-                            g.DrawString(tags[1].TagName, font2, br2, rect2);
-                        }
-                    }
-                }
-            }
-            CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
+            drawStrTags(new[] { Tag1, Tag2, Tag3, Tag4 });
         }
         protected override void fillTextAreaRGB() {
             drawMojiColor(Effect, StatusX1 + 10, Tag2Y + 10 - EFFECT_YSHIFT, StatusX2 - 10, StatusY2 - 10 - EFFECT_YSHIFT, "源ノ角ゴシック JP Medium", 25, BaseColor[0], BaseColor[1], BaseColor[2]);

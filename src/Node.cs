@@ -22,6 +22,14 @@ namespace Raldelio
 		public readonly string SuperContent { get { return this._super_content; } }
 		public readonly string SubContent { get { return this._sub_content; } }
 
+		// タグとして描くときの色・文字・範囲 (TagTypes)
+		public string ForwardColor { get; set; }
+		public string BackColor { get; set; }
+		public string TagText { get; set; }
+		public bool Self { get; set; }
+		public TagRange TagRange { get; set; }
+		public bool Reason { get; set; }
+
 		public TagType(
 			int id = 0,
 			string content = "",
@@ -66,6 +74,11 @@ namespace Raldelio
 	/// </summary>
 	public class NodeAndTagTypes
 	{
+		public NodeAndTagTypes(int node_id)
+		{
+			this.NodeId = node_id;
+		}
+
 		/// <summary>
 		/// Loads the node again by NodeId on every read; nothing is cached here.
 		/// </summary>
@@ -164,7 +177,7 @@ namespace Raldelio
 			}
 			else
 			{
-				var n_and_type = new NodeAndTagTypes();
+				var n_and_type = new NodeAndTagTypes(node.Id);
 				n_and_type.InsertTagType(tagtype);
 				this.Self.Add( n_and_type );
 			}
@@ -204,6 +217,21 @@ namespace Raldelio
 	}
 
 
+	/// <summary>
+	/// 見つかったか (Some) とその値
+	/// </summary>
+	public readonly struct Opt<T>
+	{
+		public bool Some { get; }
+		public T Value { get; }
+
+		public Opt(bool some, T value)
+		{
+			this.Some = some;
+			this.Value = value;
+		}
+	}
+
 	public class Node : BaseData
 	{
 		#region メンバ定数
@@ -214,6 +242,15 @@ namespace Raldelio
 
 		#region メンバ
 		public Tree MyTree { get; private set;}
+		public string Alias { get; set; }
+		public string Description { get; set; }
+		public string Display { get { return this.DisplayStr; } set { this.DisplayStr = value; } }
+		public string Sort { get { return this.SortStr; } set { this.SortStr = value; } }
+		public string NodeName { get { return this.Display; } }
+		/// <summary>
+		/// 木の中でのタグ (CreateForId(id, text, tagtype) で付く)
+		/// </summary>
+		public TagType MyTagType { get; set; }
 		#endregion
 
 		#region コンストラクタ
@@ -250,6 +287,20 @@ namespace Raldelio
 			return node;
 		}
 
+		/// <summary>
+		/// 木の中でのノード。表示はその木での text (空なら元のまま)、タグは tagtype。キャッシュのノードは変えない
+		/// </summary>
+		public static Node CreateForId(string id, string text, TagType tagtype)
+		{
+			var node = Node.CreateForId(id).Clone();
+			if(text != "")
+			{
+				node.Display = text;
+			}
+			node.MyTagType = tagtype;
+			return node;
+		}
+
 		public Node Clone(){
 			var node = new Node();
 			node.Id = this.Id;
@@ -265,6 +316,13 @@ namespace Raldelio
 		public void setMyTree(Tree tree)
 		{
 			this.MyTree = tree; //ここからは、このnodeを起点とした親子系統のTreeが見れる．
+		}
+
+		protected override void setData(RowReader rr)
+		{
+			base.setData(rr);
+			this.Alias = rr[Database.COLUMN_ALIAS];
+			this.Description = rr[Database.COLUMN_DESCRIPTION];
 		}
 		
 		#region Get 2020/12/09
@@ -322,6 +380,37 @@ namespace Raldelio
 		public TreeList getTransitionTrees()
 		{
 			return this.searchTypeTrees(searchTransitionTrees);
+		}
+
+		/// <summary>
+		/// 「node」を結ぶすべての種類の木．
+		/// </summary>
+		public IEnumerable<Tree> getChildTrees(Node node)
+		{
+			return searchGroupTrees(node).Concat(searchPedigreeTrees(node)).Concat(searchTransitionTrees(node));
+		}
+
+		/// <summary>
+		/// このnodeを結ぶ木のうち、林のあるもの．
+		/// </summary>
+		public IEnumerable<Tree> getChildTree()
+		{
+			return getChildTrees(this).Where(tree => tree.MyForest != null);
+		}
+
+		/// <summary>
+		/// このnodeと、系統木でこのnodeを子 (Node_2) に持つ親 (Node_1)．
+		/// </summary>
+		public IEnumerable<Node> searchParents()
+		{
+			yield return this;
+			foreach(var tree in searchPedigreeTrees(this))
+			{
+				if(tree.Node_2_Id == this.Id.ToString())
+				{
+					yield return tree.Node_1;
+				}
+			}
 		}
 
 		/// <summary>
@@ -389,7 +478,7 @@ namespace Raldelio
 		//2020/12/22
 		
 		public NodeList getParentNodesForGroupTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 2;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -399,7 +488,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(GroupTree.TreeTable, ColumnNames.GroupTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == GroupTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((GroupTree)TreeList.SelectForId(int.Parse(value[0]), GroupTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -412,7 +501,7 @@ namespace Raldelio
 		/// Same as the parent query, except that it reads column 3.
 		/// </summary>
 		public NodeList getChildNodesForGroupTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 3;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -422,7 +511,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(GroupTree.TreeTable, ColumnNames.GroupTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == GroupTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((GroupTree)TreeList.SelectForId(int.Parse(value[0]), GroupTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -433,7 +522,7 @@ namespace Raldelio
 		}
 		
 		public NodeList getParentNodesForPedigreeTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 2;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -443,7 +532,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(PedigreeTree.TreeTable, ColumnNames.PedigreeTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == PedigreeTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((PedigreeTree)TreeList.SelectForId(int.Parse(value[0]), PedigreeTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -454,7 +543,7 @@ namespace Raldelio
 			return nodelist;
 		}
 		public NodeList getChildNodesForPedigreeTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 3;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -464,7 +553,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(PedigreeTree.TreeTable, ColumnNames.PedigreeTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == PedigreeTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((PedigreeTree)TreeList.SelectForId(int.Parse(value[0]), PedigreeTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -476,7 +565,7 @@ namespace Raldelio
 		}
 
 		public NodeList getParentNodesForTransitionTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 2;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -486,7 +575,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(TransitionTree.TreeTable, ColumnNames.TransitionTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == TransitionTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((TransitionTree)TreeList.SelectForId(int.Parse(value[0]), TransitionTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -497,7 +586,7 @@ namespace Raldelio
 			return nodelist;
 		}
 		public NodeList getChildNodesForTransitionTree(){
-			var treetable_num = 0;
+			var treetable_num = 1;
 			var sorttable_typedata_num = 3;
 			var nums = new List<int>{treetable_num, sorttable_typedata_num};
 
@@ -507,7 +596,7 @@ namespace Raldelio
 			var nodelist = new NodeList();
 			foreach( var value in from value in libra.GetAproxDuplicate(TransitionTree.TreeTable, ColumnNames.TransitionTreeForTrees.Node_1_id, this.Id.ToString(),ColumnNames.TransitionTreeForTrees.Node_2_id, this.Id.ToString()) select value.convertToList(nums))
 			{
-				if(value[1] == TransitionTree.TYPE_CODE){
+				if(value[1] == this.Id.ToString()){
 					var nodes = NodeList.selectTheseNodes(((TransitionTree)TreeList.SelectForId(int.Parse(value[0]), TransitionTree.TYPE_CODE)).GetAll());
 					foreach(var node in nodes.Read()){
 						nodelist.CheckOfExistenceAndInsert(node);
@@ -525,7 +614,7 @@ namespace Raldelio
 		/// </summary>
 		public NodeAndTagTypesList getAlphaBeta(){
 			var nodeandtagtypelist = new NodeAndTagTypesList();
-			var tagtype = new TagType(default(int), "FV-Node");
+			var tagtype = new TagType(default(int), "FV-Node", this.Display);
 			nodeandtagtypelist.Insert(this,tagtype);
 			// Upper bound on collected entries. The loop stops once Count goes past 10000, or once
 			// the number of passes reaches Count.
@@ -607,7 +696,7 @@ namespace Raldelio
 			sql_cmd.CommandText = @"select * from SortTest where "+ColumnNames.SortTestTable.Node_Id+"=@Value";	
 			sql_cmd.Parameters.AddWithValue("@Value", node.Id);		
 			List<int> type_list2 = new List<int>();
-			if(tagtype.Content == "Same_Line"){
+			if(tagtype.Content == "Same_Line" || tagtype.Content == "FV-Node"){
 				type_list2.Add(ColumnNames.SortTestTable.Compare_Node_0_Sort);
 				type_list2.Add(ColumnNames.SortTestTable.Compare_Node_1_Sort);
 				type_list2.Add(ColumnNames.SortTestTable.Compare_Node_2_Sort);
@@ -648,6 +737,65 @@ namespace Raldelio
 		}
 
 		/// <summary>
+		/// Table の木を親 (Node_1) の方へたどり、着いたnodeごとに callback を呼ぶ．callback が false なら止める．
+		/// 着いたnodeは MyTree をその木にした複製．
+		/// </summary>
+		public Opt<IEnumerable<Node>> getParentTree(Func<Tree, Node, bool> callback, ReadOnlyCollection<string> Table)
+		{
+			return this.walkTree(callback, Table, Database.COLUMN_NODE_2_ID, 2);
+		}
+
+		/// <summary>
+		/// Table の木を子 (Node_2) の方へたどる．
+		/// </summary>
+		public Opt<IEnumerable<Node>> getChildTree(Func<Tree, Node, bool> callback, ReadOnlyCollection<string> Table)
+		{
+			return this.walkTree(callback, Table, Database.COLUMN_NODE_1_ID, 3);
+		}
+
+		// column にnodeがある木の next_num 列のnodeへ進む (木の表の列: type, id, node_1_id, node_2_id)
+		private Opt<IEnumerable<Node>> walkTree(Func<Tree, Node, bool> callback, ReadOnlyCollection<string> Table, string column, int next_num)
+		{
+			var libra = new SqliteQueryStringLibrary();
+			var nodes = new NodeList();
+			var queue = new Queue<Node>();
+			queue.Enqueue(this);
+			while(queue.Count > 0)
+			{
+				var node = queue.Dequeue();
+				foreach(var value in libra.GetAproxDuplicate(Table, column, node.Id.ToString()).ToList())
+				{
+					var tree = TreeList.SelectForId(int.Parse(value[1]), value[0]);
+					var next = Node.CreateForId(value[next_num]).Clone();
+					next.setMyTree(tree);
+					if(!nodes.CheckOfExistenceAndInsert(next))
+					{
+						continue;
+					}
+					if(!callback(tree, next))
+					{
+						return new Opt<IEnumerable<Node>>(true, nodes.Self);
+					}
+					queue.Enqueue(next);
+				}
+			}
+			return new Opt<IEnumerable<Node>>(nodes.Count > 0, nodes.Self);
+		}
+
+		/// <summary>
+		/// table にこのnodeを結ぶ木があれば、その最初の木．
+		/// </summary>
+		public Opt<Tree> getLikeTreeOpt(string table)
+		{
+			var libra = new SqliteQueryStringLibrary();
+			foreach(var value in libra.GetAproxDuplicate(MyDataBase.setTableElement(table), Database.COLUMN_NODE_1_ID, this.Id.ToString(), Database.COLUMN_NODE_2_ID, this.Id.ToString()))
+			{
+				return new Opt<Tree>(true, TreeList.SelectForId(int.Parse(value[1]), value[0]));
+			}
+			return new Opt<Tree>(false, null);
+		}
+
+		/// <summary>
 		/// Walks parent trees, collecting every node the callback visits. The callback returns
 		/// false at check_node to signal a stop there.
 		/// </summary>
@@ -681,7 +829,7 @@ namespace Raldelio
 
 
 			foreach(var ss in touch_this_line_Parent_ListOpt.Value){
-				if(ss.MyTree.GetType().Name == PedigreeTree.TYPE_CODE){
+				if(ss.MyTree.GetType().Name == nameof(PedigreeTree)){
 					var _node = new Node();
 					var ss_pedigree_tree = (PedigreeTree)ss.MyTree;
 					// For a lineage tree, Node_2 is the child side, so the child id is taken as
@@ -696,7 +844,7 @@ namespace Raldelio
 				ss_nodes = ss_nodes.Sort();
 
 				foreach(var nodes in ss_nodes.Read()){
-					if(nodes.MyTree.GetType().Name == PedigreeTree.TYPE_CODE){
+					if(nodes.MyTree.GetType().Name == nameof(PedigreeTree)){
 						var _node = new Node();
 						var nodes_pedigree_tree = (PedigreeTree)nodes.MyTree;
 						_node.Id = int.Parse(nodes_pedigree_tree.Node_2_Id);//親の子=自分なので自分=親の子.
@@ -727,7 +875,7 @@ namespace Raldelio
 			}, Table);
 
 			foreach(var ss in touch_this_line_Child_ListOpt.Value){
-				if(ss.MyTree.GetType().Name == PedigreeTree.TYPE_CODE){
+				if(ss.MyTree.GetType().Name == nameof(PedigreeTree)){
 					var _node = new Node();
 					var ss_pedigree_tree = (PedigreeTree)ss.MyTree;
 					// For a lineage tree, Node_1 is the id taken on the child walk.
@@ -739,12 +887,12 @@ namespace Raldelio
 				var ss_nodes = NodeList.selectTheseNodes(ss.MyTree.GetAll());
 				ss_nodes = ss_nodes.Sort();
 				foreach(var Child_node in ss_nodes.Read()){
-					if(Child_node.MyTree.GetType().Name == PedigreeTree.TYPE_CODE){
+					if(Child_node.MyTree.GetType().Name == nameof(PedigreeTree)){
 						var _node = new Node();
 						var Child_node_pedigree_tree = (PedigreeTree)Child_node.MyTree;
 						_node.Id = int.Parse(Child_node_pedigree_tree.Node_1_Id);
 						node_list_opt.CheckOfExistenceAndInsert(_node);
-					}else if(Child_node.MyTree.GetType().Name == TransitionTree.TYPE_CODE){
+					}else if(Child_node.MyTree.GetType().Name == nameof(TransitionTree)){
 						var Child_node_transition_tree = (TransitionTree)Child_node.MyTree;
 
 						// Only transition targets whose Alias is "7" are kept, and all other

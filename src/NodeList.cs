@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Raldelio
 {
@@ -129,6 +130,34 @@ namespace Raldelio
 			}
 			this.Insert(node);
 			return true;
+		}
+
+		/// <summary>
+		/// SortStr の順に並べた NodeList を返す.
+		/// </summary>
+		/// <returns></returns>
+		public NodeList Sort()
+		{
+			var node_list = new NodeList();
+			foreach ( var node in this.Self.OrderBy( node => node.SortStr, StringComparer.Ordinal ) )
+			{
+				node_list.Insert( node );
+			}
+			return node_list;
+		}
+
+		/// <summary>
+		/// nodes を同じIdは一度だけ並べた NodeList を返す. 同じIdが後から来れば木だけを移す.
+		/// </summary>
+		/// <returns></returns>
+		public static NodeList selectTheseNodes( IEnumerable<Node> nodes )
+		{
+			var node_list = new NodeList();
+			foreach ( var node in nodes )
+			{
+				node_list.CheckOfExistenceAndTree( node );
+			}
+			return node_list;
 		}
 		#endregion
 	}

@@ -16,16 +16,17 @@ namespace Raldelio
 		#endregion
 	
 		#region メンバ変数 ---------------レント---------------
-		public static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTable;
-		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> JPNTreeTable;
-		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> ForestTreeTable;
-		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTreeTable;
-		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeNodeTable;
+		public static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTable = CardDataBase.PedigreeTreeTable;
+		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> JPNTreeTable = CardDataBase.JPNPedigreeTreeTable;
+		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> ForestTreeTable = CardDataBase.ForestPedigreeTreeTable;
+		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeTreeTable = CardDataBase.PedigreeTreeTreeTable;
+		protected static System.Collections.ObjectModel.ReadOnlyCollection<string> TreeNodeTable = CardDataBase.PedigreeTreeNodeTable;
 		#endregion
 
 		#region コンストラクタ ---------------重レント---------------
 		public PedigreeTree()
 		{
+			regex_displaystr = TREE_REGEXSTR;
 		}
 		#endregion
 

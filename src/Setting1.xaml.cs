@@ -21,6 +21,11 @@ namespace Raldelio
         public int page_type;
         public List<Tag> tags;
 
+        public CreateSettingS1()
+        {
+            InitializeComponent();
+        }
+
         public void settingLabel(int card_type)
         {
         }
@@ -37,6 +42,7 @@ namespace Raldelio
 
         public void Click_Next(object sender, RoutedEventArgs e)
         {
+            this.NavigationService.Navigate(MainWindow.setting_s2_page.ResetAndReturn());
         }
     }
 

@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Media;
+using System.Windows.Media.Effects;
 using System.Windows;
 
 namespace Raldelio
@@ -13,6 +14,11 @@ namespace Raldelio
     /// </summary>
     public partial class SettingProgramPage : Page
     {
+        public SettingProgramPage()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Reads the text file in the app-data folder; if the read throws for any reason, a default
         /// text is written to the file and the getter calls itself to read it back.
@@ -82,7 +88,19 @@ namespace Raldelio
             thumb.IsChecked = thumb.IsChecked == true ? false : true;
         }
 
-        public void changeThemeDropDown()
+        // タイマーは時刻の入力が有効な時に入っている
+        public bool timer_Checked()
+        {
+            return TimerFromTime.IsEnabled && TimerToTime.IsEnabled;
+        }
+
+        public void timer_revese_Checked(bool check)
+        {
+            TimerFromTime.IsEnabled = check;
+            TimerToTime.IsEnabled = check;
+        }
+
+        public void changeThemeDropDown(object sender, SelectionChangedEventArgs args)
         {
             // The theme index is stored before ChangeTheme so the redraw reads the new value, and
             // the label is rebuilt last to show it.
@@ -96,7 +114,7 @@ namespace Raldelio
         /// to int throws when the item is not an int or nothing is selected; any exception is
         /// swallowed and the theme is left unchanged.
         /// </summary>
-        public void changeColorDropDown()
+        public void changeColorDropDown(object sender, SelectionChangedEventArgs args)
         {
 #pragma warning disable CS0168 // 変数 'e' は宣言されていますが、使用されていません。
             try
@@ -112,7 +130,7 @@ namespace Raldelio
 #pragma warning restore CS0168 // 変数 'e' は宣言されていますが、使用されていません。
             }
         }
-        public void changeColor1DropDown()
+        public void changeColor1DropDown(object sender, SelectionChangedEventArgs args)
         {
             Raldelio.Title.setEnumIndexFromNum(EnumName.COLOR_FUTSUEKI_1, this.color1ComboBox.SelectedIndex);
 
@@ -120,7 +138,7 @@ namespace Raldelio
             SettingLabel();
         }
 
-        public void changeColor2DropDown()
+        public void changeColor2DropDown(object sender, SelectionChangedEventArgs args)
         {
             Raldelio.Title.setEnumIndexFromNum(EnumName.COLOR_FUTSUEKI_2, this.color2ComboBox.SelectedIndex);
 
@@ -399,11 +417,11 @@ namespace Raldelio
         }
         public static void setColor1FromNum()
         {
-            var setting = GetEnumSetting(EnumName.COLOR1);
+            var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI_1);
             // Moves to the next palette index and wraps to 0 after the last; with 38 entries, 37
             // becomes 0.
             setting.Num = setting.Num + 1 < custom_colors.Count ? setting.Num + 1 : 0;
-            SetEnumSetting(EnumName.COLOR1, setting.Num);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, setting.Num);
             ChangeTheme();
         }
         public static int getColor2Num()
@@ -413,9 +431,9 @@ namespace Raldelio
         }
         public static void setColor2FromNum()
         {
-            var setting = GetEnumSetting(EnumName.COLOR2);
+            var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI_2);
             setting.Num = setting.Num + 1 < custom_colors.Count ? setting.Num + 1 : 0;
-            SetEnumSetting(EnumName.COLOR2, setting.Num);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_2, setting.Num);
             ChangeTheme();
         }
         public static void setColor(string str)
@@ -449,8 +467,7 @@ namespace Raldelio
             Config.WriteColor("CustomColor2", color.mycolor);
         }
         /// <summary>
-        /// Only compares the COLOR_FUTSUEKI numbers; setColor1FromNum then advances the COLOR1
-        /// setting.
+        /// When colour 1 and colour 2 are the same, setColor1FromNum advances colour 1.
         /// </summary>
         public static void safeColorDuplication()// 色の重複を防ぐ
         {
@@ -548,6 +565,73 @@ namespace Raldelio
             }
             ColorManagementPage.windows_init();
         }
+        /// <summary>
+        /// 設定ファイルのあるアプリデータのフォルダ (無ければ作る)
+        /// </summary>
+        public static string appData()
+        {
+            string folder = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Config.ConfigPath));
+            System.IO.Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        /// <summary>
+        /// 列挙の設定: Open は設定が読めたか、Num はその値
+        /// </summary>
+        public class EnumSetting
+        {
+            public bool Open { get; set; }
+            public int Num { get; set; }
+        }
+
+        public static EnumSetting GetEnumSetting(EnumName name)
+        {
+            var setting = new EnumSetting();
+            setting.Open = int.TryParse(Config.ReadString(name.ToString()), out int num);
+            setting.Num = num;
+            return setting;
+        }
+
+        public static void SetEnumSetting(EnumName name, int num)
+        {
+            Config.WriteInt(name.ToString(), num);
+        }
+
+        /// <summary>
+        /// コンボボックスの番号を設定に書く。テーマは ColorTheme に THEME の名前で書く
+        /// </summary>
+        public static void setEnumIndexFromNum(EnumName name, int num)
+        {
+            if (name == EnumName.THEME)
+            {
+                ColorTheme = (THEME)num;
+            }
+            else
+            {
+                SetEnumSetting(name, num);
+            }
+        }
+
+        // テーマの影 (WHITE, LIGHT, DARK)
+        public static DropShadowEffect DropShadowEffect1
+        {
+            get { return new DropShadowEffect { Color = Colors.Gray, ShadowDepth = 2, Opacity = 0.5 }; }
+        }
+        public static DropShadowEffect DropShadowEffect2
+        {
+            get { return new DropShadowEffect { Color = Colors.Gray, ShadowDepth = 3, Opacity = 0.6 }; }
+        }
+        public static DropShadowEffect DropShadowEffect3
+        {
+            get { return new DropShadowEffect { Color = Colors.Black, ShadowDepth = 3, Opacity = 0.8 }; }
+        }
+
+        // 三色のうち一番暗い色
+        public static Color Comparison(Color color1, Color color2, Color color3)
+        {
+            return Syokuseiyougo.Comparison(color1, Syokuseiyougo.Comparison(color2, color3));
+        }
+
         public static void settingDefaultColor()
         {
             // The theme is forced to WHITE and redrawn only when Judge returns false for these

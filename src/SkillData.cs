@@ -23,6 +23,13 @@ namespace Raldelio
 			var node = ( SkillData )SkillData.SelectForId(int.Parse(id));
 			return node;
 		}
+
+		protected override void setData(RowReader rr)
+		{
+			base.setData(rr);
+			this.Cost = rr[Database.COLUMN_COST].Int();
+			this.Effect = rr[Database.COLUMN_EFFECT];
+		}
 	}
 
 	public class SkillDataList

@@ -8,5 +8,7 @@ namespace Raldelio{
 		public string DisplayStr { get; set; }
 		public string SortStr { get; set; }
 		public bool Hook { get; set; }
+		// カードに描く色 (r, g, b)
+		public int[] TagColors { get; set; }
 	}
 }

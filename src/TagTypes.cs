@@ -3,8 +3,18 @@ using System.Collections.ObjectModel;
 namespace Raldelio
 {
     /// <summary>
-    /// Every tag is a shared static instance, so changing a property at runtime changes it for
-    /// every user of that tag.
+    /// タグが掛かる向き
+    /// </summary>
+    public enum TagRange
+    {
+        Both,
+        ForwardOnly,
+        BackwardOnly,
+    }
+
+    /// <summary>
+    /// Every tag is a shared static readonly TagType value, so every user of a tag sees the same
+    /// settings.
     /// </summary>
     public class TagTypes
     {

@@ -8,14 +8,18 @@ namespace Raldelio
     {
         new public const string TYPE_CODE = "TRANSITION_TREE";
         public const string TREE_REGEXSTR = "[遷]%t";
+        /// <summary>
+        /// 遷移木の表にある、変化の情報を表す木の種類
+        /// </summary>
+        public const string CHANGE_INFORMATION_TYPE_CODE = "CHANGE_INFORMATION";
 
-        protected static new ReadOnlyCollection<string> TreeTable = Database.TransitionTreeTable;
+        public static new ReadOnlyCollection<string> TreeTable = Database.TransitionTreeTable;
         protected static new ReadOnlyCollection<string> JPNTreeTable = Database.JPNTransitionTreeTable;
         protected static new ReadOnlyCollection<string> ForestTreeTable = Database.TransitionForestTreeTable;
         protected static new ReadOnlyCollection<string> TreeTreeTable = Database.TransitionTreeTreeTable;
         protected static new ReadOnlyCollection<string> TreeNodeTable = Database.TransitionTreeNodeTable;
 
-        public TransitionTree() { }
+        public TransitionTree() { regex_displaystr = TREE_REGEXSTR; }
 
         public new static TransitionTree CreateForId(string id, Forest forest = null)
         {
@@ -27,7 +31,7 @@ namespace Raldelio
             string[] sqlitejoin = new string[]
             {
                 JPNTreeTable[0],
-                Database.InnerJoin(TreeNodeTable, TreeTable, "id", "tree_id"),
+                Database.InnerJoin(TreeNodeTable, TreeTable, "tree_id", "id"),
                 Database.InnerJoin(Database.NodeTable, TreeNodeTable, "id", "destination_id"),
                 TreeTable.Index(Database.COLUMN_ID) + "=?",
             };
@@ -39,7 +43,7 @@ namespace Raldelio
                 sj.Run(new[] { Id });
                 foreach (var row in sj)
                 {
-                    string remarks = row[TreeTreeTable.Index(Database.COLUMN_REMARKS)];
+                    string remarks = row[TreeNodeTable.Index(Database.COLUMN_REMARKS)];
                     string[] remarks_split = remarks.Split(Database.SEMICOLON);
                     string text;
                     // Remarks are a semicolon-separated list; when the slot named by COLUMN_TEXT
@@ -47,8 +51,8 @@ namespace Raldelio
                     if (remarks_split.HasContents(Database.COLUMN_TEXT))
                         text = remarks_split[Database.COLUMN_TEXT.Int()];
                     else
-                        text = JPNTreeTable.Index(Database.COLUMN_TEXT);
-                    string element = JPNTreeTable.Index(Database.COLUMN_ELEMENT);
+                        text = row[TreeNodeTable.Index(Database.COLUMN_TEXT)];
+                    string element = row[TreeNodeTable.Index(Database.COLUMN_ELEMENT)];
 
                     TagType tagtype;
                     // The element code decides the tag: inclusion, joiner or either. Any other
@@ -61,7 +65,7 @@ namespace Raldelio
                         // A joiner is split by its text id into the two transition tags. A joiner
                         // row whose text id matches neither constant throws rather than being
                         // shown untagged.
-                        string text_id = row[TreeTreeTable.Index(Database.COLUMN_TEXT_ID)];
+                        string text_id = row[TreeNodeTable.Index(Database.COLUMN_TEXT_ID)];
 
                         if (text_id == Database.ID_KOU)
                             tagtype = TagTypes.Transition1;
@@ -78,13 +82,13 @@ namespace Raldelio
                     // Each row yields one node carrying the text and tag worked out above, so an
                     // unknown element or joiner aborts the whole enumeration partway through.
                     yield return Node.CreateForId(
-                        JPNTreeTable.Index(Database.COLUMN_DESTINATION_ID),
+                        row[TreeNodeTable.Index(Database.COLUMN_DESTINATION_ID)],
                         text,
                         tagtype);
                 }
 
                 sc.SelectReadOnlyCollectionDefault(out RowReader rr, Database.TransitionTreeForestTable,
-                    Database.COLUMN_FOREST + "=?", "", "", new[] { JPNTreeTable.Index(Database.COLUMN_FOREST_ID) });
+                    Database.COLUMN_FOREST + "=?", "", "", new[] { MyForest?.Id });
 
                 while (rr.Reader())
                     foreach (var node in Forest.CreateForId(rr[Database.COLUMN_FOREST_ID]).searchNodes())
@@ -99,7 +103,7 @@ namespace Raldelio
         {
             string[] sqlitejoin = new string[]
             {
-                "transition_forest,old_transition_forest,old_forest",
+                "transition_forest",
                 Database.LeftOuterJoin("transition_forest", "old_transition_forest", Database.COLUMN_ID, Database.COLUMN_TRANSITION),
                 Database.LeftOuterJoin2("transition_forest", "transition_forest_old", Database.COLUMN_FOREST, Database.COLUMN_ID),
                 "transition_forest.id=?"

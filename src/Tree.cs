@@ -22,6 +22,24 @@ namespace Raldelio
         /// </summary>
         public Forest MyForest { get => my_forest; }
 
+        public ForestList Forests { get; } = new ForestList();
+        public NodeList Nodes { get; } = new NodeList();
+        public TreeList Parents { get; } = new TreeList();
+        public TreeList Children { get; } = new TreeList();
+
+        /// <summary>
+        /// 表に無い、手元で組んだ木。ノードと林は Node_1, Node_2, MyForest から答える
+        /// </summary>
+        public bool UnstableFlag { get; set; }
+
+        // 木が結ぶ二つのノード
+        public string Node_1_Id { get; set; } = "";
+        public string Node_2_Id { get; set; } = "";
+        private Node node_1;
+        private Node node_2;
+        public Node Node_1 { get => node_1 ?? (node_1 = Node.CreateForId(Node_1_Id)); set => node_1 = value; }
+        public Node Node_2 { get => node_2 ?? (node_2 = Node.CreateForId(Node_2_Id)); set => node_2 = value; }
+
         public Tree() 
         {
         }
@@ -42,6 +60,61 @@ namespace Raldelio
             return (Tree)TypeDecoder.ItemForId(TYPE_CODE, id, forest);
         }
 
+        /// <summary>
+        /// id の行が同じ種類の木ならこの木に読み込む
+        /// </summary>
+        public new void SelectForId(int id)
+        {
+            selectRow(id, rr => TypeDecoder.Kind(rr[Database.COLUMN_TYPE]) == GetType() ? this : null);
+        }
+
+        protected override void setData(RowReader rr)
+        {
+            base.setData(rr);
+            Node_1_Id = rr[Database.COLUMN_NODE_1_ID];
+            Node_2_Id = rr[Database.COLUMN_NODE_2_ID];
+            string forest_id = rr[Database.COLUMN_FOREST_ID];
+            if (forest_id != "")
+                my_forest = Forest.CreateForId(forest_id);
+        }
+
+        /// <summary>
+        /// forest が null なら今の林のまま
+        /// </summary>
+        public void setMyForest(Forest forest)
+        {
+            if (forest != null)
+                my_forest = forest;
+        }
+
+        /// <summary>
+        /// 木のすべてのノード。それぞれ MyTree をこの木にした複製
+        /// </summary>
+        public IEnumerable<Node> GetAll()
+        {
+            foreach (Node node in getNodes().Read())
+            {
+                var clone = node.Clone();
+                clone.setMyTree(this);
+                yield return clone;
+            }
+        }
+
+        /// <summary>
+        /// シートの行 (元の id, 先の id…) が tree の行か
+        /// </summary>
+        protected static bool isDiprectlyList(Tree tree, string row)
+        {
+            return StringData.Cells(row)[0] == tree.Id.ToString();
+        }
+        /// <summary>
+        /// parent の行で、先に child があるか
+        /// </summary>
+        protected static bool isIndirectlyList(Tree child, Tree parent, string row)
+        {
+            return isDiprectlyList(parent, row) && StringData.Cells(row).Skip(1).Contains(child.Id.ToString());
+        }
+
         // ノード
         public NodeList getNodes()
         {
@@ -56,7 +129,7 @@ namespace Raldelio
             string[] sqlitejoin = new string[]
             {
                 JPNTreeTable[0],
-                Database.InnerJoin(TreeNodeTable, TreeTable, "id", "tree_id"),
+                Database.InnerJoin(TreeNodeTable, TreeTable, "tree_id", "id"),
                 Database.InnerJoin(Database.NodeTable, TreeNodeTable, "id", "destination_id"),
                 TreeTable.Index(Database.COLUMN_ID)+"=?",
             };
@@ -67,10 +140,10 @@ namespace Raldelio
                 // The base tree takes nodes straight from the join, with no tag or text, unlike
                 // TransitionTree which gives each node a tag.
                 while (sj.Reader())
-                    yield return Node.CreateForId(JPNTreeTable.Index(Database.COLUMN_DESTINATION_ID));
+                    yield return Node.CreateForId(sj[TreeNodeTable.Index(Database.COLUMN_DESTINATION_ID)]);
                 
                 sc.SelectReadOnlyCollectionDefault(out RowReader rr, Database.TransitionTreeForestTable,
-                    Database.COLUMN_FOREST + "=?", "", "", new[] { JPNTreeTable.Index(Database.COLUMN_FOREST_ID) });
+                    Database.COLUMN_FOREST + "=?", "", "", new[] { MyForest?.Id });
 
                 while (rr.Reader())
                     foreach (var node in Forest.CreateForId(rr[Database.COLUMN_FOREST_ID]).searchNodes())
@@ -91,9 +164,9 @@ namespace Raldelio
         {
             string[] sqlitejoin = new string[]
             {
-                JPNTreeTable.Index(Database.COLUMN_FOREST_ID),
-                Database.LeftOuterJoin(Database.ForestTreeTable[0], Database.OldForestTable[0], Database.COLUMN_FOREST_ID, Database.COLUMN_FOREST),
-                Database.ForestTable.Index(Database.COLUMN_ID),
+                JPNTreeTable[0],
+                Database.LeftOuterJoin(JPNTreeTable[0], Database.OldForestTable[0], Database.COLUMN_FOREST_ID, Database.COLUMN_FOREST),
+                TreeTable.Index(Database.COLUMN_ID) + "=?",
             };
             using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
             {
@@ -101,20 +174,19 @@ namespace Raldelio
                 sj.Run(new[] { Id });
                 while (sj.Reader())
                 {
-                    // An empty first column means the tree has no forest. A single empty forest is
+                    // An empty forest id means the tree has no forest. A single empty forest is
                     // returned and the search stops, so later rows are ignored.
-                    if (sj[0] == "") // 林データが無い場合
+                    if (sj[JPNTreeTable.Index(Database.COLUMN_FOREST_ID)] == "") // 林データが無い場合
                     {
                         yield return Database.emptyForest;
                         yield break;
                     }
-                    // An empty second column marks a forest that branched partway and has no
-                    // parent record, so the forest itself is searched as well as the one in the
-                    // third column.
-                    if (sj[1] == "") // 途中で分岐した林ならparentの記録がない
-                        foreach (var forest in Forest.CreateForId(sj[0]).searchForests())
+                    // An empty parent record in the old forest table marks a forest that branched
+                    // partway, so the forest itself is searched as well as the recorded parent.
+                    if (sj[Database.OldForestTable.Index(Database.COLUMN_FOREST_ID)] == "") // 途中で分岐した林ならparentの記録がない
+                        foreach (var forest in Forest.CreateForId(sj[JPNTreeTable.Index(Database.COLUMN_FOREST_ID)]).searchForests())
                             yield return forest;
-                    foreach (var forest in Forest.CreateForId(sj[2]).searchForests())
+                    foreach (var forest in Forest.CreateForId(sj[Database.OldForestTable.Index(Database.COLUMN_FOREST_ID)]).searchForests())
                         yield return forest;
                 }
             }
@@ -314,6 +386,13 @@ namespace Raldelio
         public bool CheckOfExistenceAndForest(Tree tree)
         {
             return CheckOfExistence(tree) && !(tree is TransitionTree);
+        }
+        /// <summary>
+        /// id の木。type の種類でなければ null
+        /// </summary>
+        public static Tree SelectForId(int id, string type)
+        {
+            return (Tree)TypeDecoder.ItemForId(type, id.ToString(), null);
         }
     }
 }

@@ -34,6 +34,7 @@ namespace Raldelio {
         public int Power { get; set; }
         public int Cost { get; set; }
         public int BasePower { get; set; }
+        public int CharaCost { get; set; }
 
         // メソッド
         public TypeWazaCard() : base() {
@@ -85,12 +86,12 @@ namespace Raldelio {
             }
 
             drawMojiCenter("コスト", cost_x, cost_y_0, 0, 0, "メイリオ", 30);
-            drawMojiColor(spaceCalculation(Cost, 2), StatusX + 80 - 15, cost_y_0 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
+            drawMojiColor(spaceCalculation(Cost, 2), StatusX1 + 80 - 15, cost_y_0 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
             if(CharaCost != 0) {
                 drawMojiCenter("コスト", GazoX1 + 75, cost_y_1, 0, 0, "メイリオ", 30);
-                drawMojiColor(spaceCalculation(CharaCost, 2) + "-", StatusX + 80 - 15, cost_y_1 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
+                drawMojiColor(spaceCalculation(CharaCost, 2) + "-", StatusX1 + 80 - 15, cost_y_1 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
             } else {
-                drawMojiColor("--", StatusX + 80 - 15, cost_y_1 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
+                drawMojiColor("--", StatusX1 + 80 - 15, cost_y_1 + cost_y_plus, 0, 0, "Consolas", 50, 0, 0, 0);
             }
         }
         protected override void drawPartitionLine() {
