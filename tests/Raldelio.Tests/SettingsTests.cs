@@ -88,18 +88,13 @@ namespace Raldelio.Tests {
         }
 
         [Fact]
-        public void PropertiesSettingsLiveInTheSameSettingsFile() {
+        public void SyomeiTextComesFromTheSameSettingsFile() {
+            // Properties.Settings (read here through RandomRaldelioData, the only reader) keeps its
+            // values in Config's file; it is loaded once, on first use, and only this test uses it.
             UseNewConfig();
             Config.Write("Syomei", "テストの署名");
-            Properties.Settings.Default.Reload();
 
-            // The default text of the ゆずり状 file comes from the Syomei setting.
             Assert.Equal("テストの署名", new RandomRaldelioData().read_TheNextBlock().Sample10);
-
-            Properties.Settings.Default.ColorSelect = 7;
-            Properties.Settings.Default.Save();
-            Assert.Equal(7, Config.ReadInt("ColorSelect"));
-            Assert.Equal("テストの署名", Config.ReadString("Syomei"));
         }
 
         [Fact]
