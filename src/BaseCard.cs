@@ -558,14 +558,14 @@ namespace Raldelio {
             CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
         }
         /// <summary>
-        /// The layout rectangle starts at y2 with height y2-y1, so callers that pass y2=0 get a
-        /// zero-height box positioned at y=0 with y1 ignored. A null font name becomes the default
-        /// font and size 0 becomes 20.
+        /// The layout rectangle runs from (x1, y1) to (x2, y2); callers that pass 0 for x2 or y2
+        /// get no width or height limit there, so the text is placed from that point. A null font
+        /// name becomes the default font and size 0 becomes 20.
         /// </summary>
         protected void drawMojiCenter(string str, int x1, int y1, int x2, int y2, string font_name, int font_size) {
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                RectangleF rect = new RectangleF(x1, y2, x2 - x1, y2 - y1);
+                RectangleF rect = new RectangleF(x1, y1, Math.Max(x2 - x1, 0), Math.Max(y2 - y1, 0));
                 StringFormat strFormat = new StringFormat();
 
                 strFormat.LineAlignment = StringAlignment.Near;
@@ -586,7 +586,7 @@ namespace Raldelio {
         protected void drawFuchiMojiCenter(string str, int x1, int y1, int x2, int y2, string font_name, int font_size) {
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                RectangleF rect = new RectangleF(x1, y2, x2 - x1, y2 - y1);
+                RectangleF rect = new RectangleF(x1, y1, Math.Max(x2 - x1, 0), Math.Max(y2 - y1, 0));
                 StringFormat strFormat = new StringFormat();
 
                 strFormat.LineAlignment = StringAlignment.Near;
@@ -612,7 +612,7 @@ namespace Raldelio {
         protected void drawMojiLeft(string str, int x1, int y1, int x2, int y2, string font_name, int font_size) {
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                RectangleF rect = new RectangleF(x1, y2, x2 - x1, y2 - y1);
+                RectangleF rect = new RectangleF(x1, y1, Math.Max(x2 - x1, 0), Math.Max(y2 - y1, 0));
                 StringFormat strFormat = new StringFormat();
 
                 strFormat.LineAlignment = StringAlignment.Center;
@@ -634,7 +634,7 @@ namespace Raldelio {
         protected void drawFuchiMojiLeft(string str, int x1, int y1, int x2, int y2, string font_name, int font_size) {
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                RectangleF rect = new RectangleF(x1, y2, x2 - x1, y2 - y1);
+                RectangleF rect = new RectangleF(x1, y1, Math.Max(x2 - x1, 0), Math.Max(y2 - y1, 0));
                 StringFormat strFormat = new StringFormat();
 
                 strFormat.LineAlignment = StringAlignment.Center;
@@ -661,7 +661,7 @@ namespace Raldelio {
         protected void drawMojiColor(string str, int x1, int y1, int x2, int y2, string font_name, int font_size, int r, int g, int b) {
             using(Graphics g2 = Graphics.FromImage(CardImage)) {
                 g2.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
-                RectangleF rect = new RectangleF(x1, y2, x2 - x1, y2 - y1);
+                RectangleF rect = new RectangleF(x1, y1, Math.Max(x2 - x1, 0), Math.Max(y2 - y1, 0));
                 StringFormat strFormat = new StringFormat();
 
                 strFormat.LineAlignment = StringAlignment.Near;

@@ -132,7 +132,7 @@ namespace Raldelio.Tests {
             card.Form = "X";
             card.UserName = "Tester";
             card.MType = 3;
-            card.SuperNode1 = new Node { DisplayStr = "Root" };
+            card.SuperNode1 = new Node { DisplayStr = "RootNodeName" };
             card.setBaseColor(Base.R, Base.G, Base.B);
             card.setCreatedColor(Created.R, Created.G, Created.B);
 
@@ -145,6 +145,7 @@ namespace Raldelio.Tests {
                 Assert.Equal(Base.ToArgb(), bmp.GetPixel(372, 596).ToArgb());
                 Assert.True(Any(bmp, 30, 30, 544, 120, Dark), "name");
                 Assert.True(Any(bmp, 564, 30, 714, 120, Dark), "form");
+                Assert.True(Any(bmp, 400, 770, 462, 815, Dark), "node name");
                 Assert.True(Any(bmp, 50, 935, 699, 969, c => Near(c, Created)), "creator line");
             }
         }
