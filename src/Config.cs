@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Globalization;
 using System.IO;
@@ -159,40 +158,6 @@ namespace Raldelio {
         /// </summary>
         public static bool Judge(bool flag, string name) {
             return flag == Config.ReadBool(name);
-        }
-    }
-
-    /// <summary>
-    /// Properties.Settings の値を Config の設定ファイルに置く (設定の置き場所を一つにする)
-    /// </summary>
-    public class ConfigSettingsProvider : SettingsProvider {
-        public override string ApplicationName { get; set; } = "Raldelio";
-
-        public override void Initialize(string name, NameValueCollection config) {
-            base.Initialize(name ?? nameof(ConfigSettingsProvider), config);
-        }
-
-        public override SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection collection) {
-            var values = new SettingsPropertyValueCollection();
-            foreach(SettingsProperty property in collection) {
-                var value = new SettingsPropertyValue(property);
-                // 設定ファイルに無い時は既定値
-                string str = Config.ReadString(property.Name);
-                if(str != null)
-                    value.SerializedValue = str;
-                value.IsDirty = false;
-                values.Add(value);
-            }
-            return values;
-        }
-
-        public override void SetPropertyValues(SettingsContext context, SettingsPropertyValueCollection collection) {
-            var settings = Config.Read();
-            foreach(SettingsPropertyValue value in collection) {
-                if(value.IsDirty)
-                    settings.Set(value.Name, value.SerializedValue);
-            }
-            Config.Save();
         }
     }
 

@@ -30,7 +30,6 @@ namespace Raldelio
 
         // ノード・林
         public static ReadOnlyCollection<string> NodeTable => CardDataBase.NodeTable;
-        public static ReadOnlyCollection<string> ForestTable => CardDataBase.ForestTable;
         public static ReadOnlyCollection<string> ForestForestTable => CardDataBase.ForestForestTable;
 
         // 林から林への遷移と、林の古い記録

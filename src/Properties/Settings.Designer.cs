@@ -2,7 +2,6 @@ namespace Raldelio.Properties
 {
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.8.1.0")]
-    [global::System.Configuration.SettingsProvider(typeof(global::Raldelio.ConfigSettingsProvider))]
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
         public static Settings Default { get; } = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));

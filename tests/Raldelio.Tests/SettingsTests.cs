@@ -88,16 +88,6 @@ namespace Raldelio.Tests {
         }
 
         [Fact]
-        public void SyomeiTextComesFromTheSameSettingsFile() {
-            // Properties.Settings (read here through RandomRaldelioData, the only reader) keeps its
-            // values in Config's file; it is loaded once, on first use, and only this test uses it.
-            UseNewConfig();
-            Config.Write("Syomei", "テストの署名");
-
-            Assert.Equal("テストの署名", new RandomRaldelioData().read_TheNextBlock().Sample10);
-        }
-
-        [Fact]
         public void HikakuPutsStarredFirstThenOrdersBySignAndLength() {
             var culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
