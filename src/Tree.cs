@@ -294,8 +294,8 @@ namespace Raldelio
                         textid = rr[sqlitejoin2[1]];
 
                     // Rows with a non-empty end value are skipped, so only links that are still
-                    // open count as children.
-                    if (end == "")
+                    // open count as children; a row with no text id names no child.
+                    if (end == "" && textid != "")
                         yield return CreateForId(textid);
                 }
             }

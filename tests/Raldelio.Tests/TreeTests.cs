@@ -250,6 +250,12 @@ namespace Raldelio.Tests {
             // A row with an end is closed.
             Assert.Equal(new[] { 910 }, Ids(Tree.CreateForId("911").getChildTrees()));
             Assert.Equal(new[] { 911 }, Ids(Tree.CreateForId("914").getParentTrees()));
+            // A forest row with no text id only says which forest holds the tree.
+            Insert("forest_group_tree", 920, 915, null, "", null);
+            Insert("forest_group_tree", 920, 916, null, "", null);
+            Insert("group_tree_tree", 915, 916, null, null, "", null);
+            Assert.Equal(new[] { 916 }, Ids(Tree.CreateForId("915").getChildTrees()));
+            Assert.Empty(Ids(Tree.CreateForId("916").getChildTrees()));
 
             // A pedigree tree linked in the tree table gives the parents and children of the
             // pedigree table.
