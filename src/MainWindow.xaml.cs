@@ -85,7 +85,7 @@ namespace Raldelio
             if (Config.ReadBool("reSizeWindow"))
                 SettingProgramPage.Read();
 
-            Navigate(new Raldelio.Title());
+            Navigate(new Uri("Title.xaml", UriKind.Relative));
         }
     }
 }
