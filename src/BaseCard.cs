@@ -430,8 +430,8 @@ namespace Raldelio {
         /// </summary>
         public void setTrimming(Bitmap image) {
             if(image != null) {
-                Bitmap bmp = new Bitmap(CARD_WIDTH, CARD_HEIGHT);
-                Graphics g = Graphics.FromImage(bmp);
+                using Bitmap bmp = new Bitmap(CARD_WIDTH, CARD_HEIGHT);
+                using Graphics g = Graphics.FromImage(bmp);
 
                 double ratio;
                 if(image.Width / (double)image.Height >= (double)CARD_WIDTH / CARD_HEIGHT) {
@@ -444,11 +444,10 @@ namespace Raldelio {
                 var col = System.Drawing.Color.Empty;
                 for(int y = 0; y < (int)(image.Height * ratio); y++) {
                     for(int x = 0; x < (int)(image.Width * ratio); x++) {
-                        // Rows are walked from the bottom, so y=0 maps to the last row of both
-                        // bitmaps. Because both are 1040 high, the copy keeps the image upright.
-                        var n = bmp.GetPixel(x, bmp.Height - y - 1);
+                        // Rows are walked from the top, where the scaled image was drawn.
+                        var n = bmp.GetPixel(x, y);
                         col = System.Drawing.Color.FromArgb(n.A, n.R, n.G, n.B);
-                        CardTrimmingImage.SetPixel(x, CardTrimmingImage.Height - y - 1, col);
+                        CardTrimmingImage.SetPixel(x, y, col);
                     }
                 }
             }
@@ -533,17 +532,17 @@ namespace Raldelio {
             }
         }
         /// <summary>
-        /// Centres the line on y. For width 3 at y=775, it fills rows 774 to 777 because fillRGB is
-        /// inclusive.
+        /// Centres the line on y. For width 3 at y=775, it fills rows 774 to 776 (fillRGB is
+        /// inclusive, so the end is one less than the start plus the width).
         /// </summary>
         protected void drawHolizontalLine(int y, int x1, int x2, int line_width, int r, int g, int b) {
-            fillRGB(x1, y - line_width / 2, x2, line_width + y - line_width / 2, r, g, b);
+            fillRGB(x1, y - line_width / 2, x2, line_width + y - line_width / 2 - 1, r, g, b);
         }
         protected void drawHolizontalLineMyColor(int y, int x1, int x2, int line_width) {
             drawHolizontalLine(y, x1, x2, line_width, LineColor[0], LineColor[1], LineColor[2]);
         }
         protected void drawVerticalLine(int x, int y1, int y2, int line_width, int r, int g, int b) {
-            fillRGB(x - line_width / 2, y1, line_width + x - line_width / 2, y2, r, g, b);
+            fillRGB(x - line_width / 2, y1, line_width + x - line_width / 2 - 1, y2, r, g, b);
         }
         protected void drawVerticalLineMyColor(int x, int y1, int y2, int line_width) {
             drawVerticalLine(x, y1, y2, line_width, LineColor[0], LineColor[1], LineColor[2]);
@@ -602,9 +601,9 @@ namespace Raldelio {
                 g.DrawString(str, font, new SolidBrush(System.Drawing.Color.FromArgb(BaseColor[0], BaseColor[1], BaseColor[2])), rect, strFormat);
                 Pen p = new Pen(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2]), 2f);
                 GraphicsPath gp = new GraphicsPath();
-                // The path size converts the pixel font size by DpiY/72 and is outlined in the
-                // line colour over the filled text.
-                gp.AddString(str, font.FontFamily, (int)font.Style, g.DpiY * font.Size / 72, rect, strFormat);
+                // The path takes the font's pixel size and is outlined in the line colour over the
+                // filled text.
+                gp.AddString(str, font.FontFamily, (int)font.Style, font.Size, rect, strFormat);
                 g.DrawPath(p, gp);
             }
             CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
@@ -651,7 +650,7 @@ namespace Raldelio {
                 // it in the line colour.
                 Pen p = new Pen(System.Drawing.Color.FromArgb(BaseColor[0], BaseColor[1], BaseColor[2]), 5f);
                 GraphicsPath gp = new GraphicsPath();
-                gp.AddString(str, font.FontFamily, (int)font.Style, g.DpiY * font.Size / 72, rect, strFormat);
+                gp.AddString(str, font.FontFamily, (int)font.Style, font.Size, rect, strFormat);
                 g.DrawPath(p, gp);
                 g.DrawString(str, font, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
                 
@@ -713,11 +712,10 @@ namespace Raldelio {
             drawHolizontalLineMyColor(652, GazoX1, GazoX2, 1);
         }
         /// <summary>
-        /// The file must be at least 744x1040. The bitmap is loaded but never disposed, so the file
-        /// stays locked.
+        /// The file must be at least 744x1040. The bitmap is disposed once copied, which frees the file.
         /// </summary>
         public void readCardImage(string file_path) {
-            Bitmap bitmap = (Bitmap)Bitmap.FromFile(file_path);
+            using Bitmap bitmap = (Bitmap)Bitmap.FromFile(file_path);
             for(int y = 0; y < BaseCard.CARD_HEIGHT; y++) {
                 for(int x = 0; x < BaseCard.CARD_WIDTH; x++) {
                     System.Drawing.Color col = bitmap.GetPixel(x, y);

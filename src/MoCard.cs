@@ -175,11 +175,9 @@ namespace Raldelio {
                 drawMojiColor("???", 604, 820, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 drawMojiColor("???", 604, 870, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 drawMojiColor("???", 604, 920, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
-                // The first defence value is printed even when it is -1, as long as attack[0] is
-                // set.
-                if(difence[0] < 1000) {
+                if(difence[0] >= 0 && difence[0] < 1000) {
                     drawMojiColor(" " + spaceCalculation(difence[0], 3), 630, 820, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
-                } else {
+                } else if(difence[0] >= 1000) {
                     drawMojiColor(spaceCalculation(difence[0], 4), 604, 820, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 }
                 if(difence[1] >= 1000) {

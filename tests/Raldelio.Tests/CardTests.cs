@@ -298,6 +298,46 @@ namespace Raldelio.Tests {
         }
 
         [Fact]
+        public void WideImageIsTrimmedIntoTheTopOfTheCard() {
+            var image = new Bitmap(1488, 520);
+            using(var g = Graphics.FromImage(image))
+                g.Clear(Base);
+            var card = new TypeSobiCard();
+            card.resetOption();
+
+            card.setTrimming(image);
+
+            var trimmed = (Bitmap)typeof(BaseCard).GetField("CardTrimmingImage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(card);
+            Assert.Equal(Base.ToArgb(), trimmed.GetPixel(372, 100).ToArgb());
+            Assert.Equal(0, trimmed.GetPixel(372, 900).A);
+        }
+
+        class OutlinedText : BaseCard {
+            public Bitmap Draw() {
+                resetOption();
+                setBaseColor(Base.R, Base.G, Base.B);
+                drawFuchiMojiCenter("HHH", 100, 100, 600, 400, "DejaVu Sans", 80);
+                return CardImage;
+            }
+        }
+
+        // The outline follows the filled text, at the same size: their left and bottom edges meet.
+        [Fact]
+        public void OutlinedTextLinesUpWithItsFill() {
+            var bmp = new OutlinedText().Draw();
+            int left_fill = 744, left_line = 744, bottom_fill = 0, bottom_line = 0;
+            for(int y = 100; y < 400; y++)
+                for(int x = 100; x < 600; x++) {
+                    var c = bmp.GetPixel(x, y);
+                    if(Near(c, Base)) { left_fill = Math.Min(left_fill, x); bottom_fill = y; }
+                    if(Dark(c)) { left_line = Math.Min(left_line, x); bottom_line = y; }
+                }
+            Assert.True(bottom_fill > 0);
+            Assert.InRange(left_line, left_fill - 3, left_fill);
+            Assert.InRange(bottom_line, bottom_fill, bottom_fill + 3);
+        }
+
+        [Fact]
         public void MoCardGivenChunkHasItsAttackAndDefence() {
             var card = new MoCard();
 
