@@ -34,11 +34,10 @@ namespace Raldelio
     {
         public static int Hikaku(String str1, String str2)
         {
-            // A leading "*" sorts first. The first string is checked first, so two starred strings
-            // always give -1.
-            if (str1.IndexOf("*") == 0)
+            // A leading "*" sorts first; two starred strings are compared like the others.
+            if (str1.IndexOf("*") == 0 && str2.IndexOf("*") != 0)
                 return -1;
-            if (str2.IndexOf("*") == 0)
+            if (str2.IndexOf("*") == 0 && str1.IndexOf("*") != 0)
                 return 1;
             Regex r1 = new Regex("[0-9]+");
             // Matches a single digit only at the end, so "ab12" becomes "ab1" and gives a count of
@@ -53,8 +52,9 @@ namespace Raldelio
             int d_count2 = r2.Replace(str2, "").Length;
 
             // String.CompareTo is culture-sensitive, so the order of the keys follows the current
-            // culture.
-            return (p_str1 + separator + d_count1.ToString()).CompareTo(p_str2 + separator + d_count2.ToString());
+            // culture. Equal keys are ordered by pow of the whole strings, which holds their number.
+            int c = (p_str1 + separator + d_count1.ToString()).CompareTo(p_str2 + separator + d_count2.ToString());
+            return c != 0 ? c : pow(str1).CompareTo(pow(str2));
         }
 
         private static String pow(String str)

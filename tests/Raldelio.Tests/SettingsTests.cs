@@ -88,14 +88,15 @@ namespace Raldelio.Tests {
         }
 
         [Fact]
-        public void HikakuPutsStarredFirstThenOrdersBySignAndLength() {
+        public void HikakuPutsStarredFirstThenOrdersBySignLengthAndNumber() {
             var culture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             try {
-                // A leading star comes first; the first string is checked first.
+                // A leading star comes first; two starred names compare as the others do.
                 Assert.Equal(-1, MojiHikaku.Hikaku("*b", "a"));
                 Assert.Equal(1, MojiHikaku.Hikaku("a", "*b"));
-                Assert.Equal(-1, MojiHikaku.Hikaku("*b", "*a"));
+                Assert.Equal(0, MojiHikaku.Hikaku("*b", "*b"));
+                Assert.True(MojiHikaku.Hikaku("*名前10", "*名前2") > 0);
 
                 // Only the full-width （+） is a sign: （-） and ASCII (+) sort as unsigned names.
                 int plus = MojiHikaku.Hikaku("x（+）", "x（-）");
@@ -107,6 +108,9 @@ namespace Raldelio.Tests {
                 // Numbered names order by their length less one final digit: 2 before 10.
                 Assert.True(MojiHikaku.Hikaku("名前2", "名前10") < 0);
                 Assert.True(MojiHikaku.Hikaku("名前10", "名前2") > 0);
+                // Of the same length, they order by their number.
+                Assert.True(MojiHikaku.Hikaku("名前3", "名前2") > 0);
+                Assert.True(MojiHikaku.Hikaku("名前12", "名前13") < 0);
             } finally {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
