@@ -53,10 +53,9 @@ namespace Raldelio
             string str = "";
             str += "thumb=" + (thumb.IsChecked == true ? "true" : "false") + "\n";
             str += "timer=" + (timer_Checked().ToString()) + "\n";
-            // Value.Value throws when the picker holds no time, so both timer pickers must have a
-            // value before this runs.
-            str += "TimerFromTime=" + (TimerFromTime.Value.Value.TimeOfDay.ToString()) + "\n";
-            str += "TimerToTime=" + (TimerToTime.Value.Value.TimeOfDay.ToString()) + "\n";
+            // A picker that holds no time is written as an empty value, as HanretuNum is.
+            str += "TimerFromTime=" + (TimerFromTime.Value == null ? "" : TimerFromTime.Value.Value.TimeOfDay.ToString()) + "\n";
+            str += "TimerToTime=" + (TimerToTime.Value == null ? "" : TimerToTime.Value.Value.TimeOfDay.ToString()) + "\n";
             str += "digit4=" + digit4.IsChecked.ToString() + "\n";
             // An empty HanretuNum is written as an empty value rather than omitted, so the key is
             // always present.
@@ -438,13 +437,12 @@ namespace Raldelio
         }
         public static void setColor(string str)
         {
-            // Throws if str is not a COLOR_FUTSUEKI member name; the parsed number is stored under
-            // COLOR_FUTSUEKI_1, not COLOR_FUTSUEKI.
+            // Throws if str is not a COLOR_FUTSUEKI member name.
             var result = Enum.Parse(typeof(COLOR_FUTSUEKI), str);
             var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI);
 
             setting.Num = (int)result;
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, setting.Num);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI, setting.Num);
         }
         public static void setCustomColor(COLOR color1, COLOR color2)
         {
