@@ -8,10 +8,9 @@ namespace Raldelio
     {
 
         /// <summary>
-        /// Static, so shared by every instance: each constructor overwrites it and DataType on any
-        /// object reports the type of the most recently constructed one.
+        /// Each object's own type code; the Forest and GroupTree constructors set theirs.
         /// </summary>
-        protected static string _data_type = TYPE_CODE;
+        protected string _data_type = TYPE_CODE;
 
         public const string TYPE_CODE = "BASE";
 
@@ -152,8 +151,7 @@ namespace Raldelio
         }
 
         /// <summary>
-        /// Shallow copy of the identifying fields; the DataType result follows the shared static
-        /// field, not the copy.
+        /// Shallow copy of the identifying fields.
         /// </summary>
         public Forest Clone()
         {
@@ -329,9 +327,8 @@ namespace Raldelio
         {
             if (CheckOfExistence(forest))
             {
-                // List.Remove matches by reference, so a forest found only by equal SortStr is not
-                // removed.
-                Self.Remove(forest);
+                // The forest is the same one by SortStr, as CheckOfExistence judges it.
+                Self.Remove(Self.Find(f => f.SortStr == forest.SortStr));
             }
         }
 

@@ -84,6 +84,8 @@ namespace Raldelio.Tests {
             Assert.Same(forest, group.MyForest);
             Assert.True(group.Forests.CheckOfExistence(forest));
             Assert.Equal("[類]木210", group.DataName);
+            Assert.Equal(Forest.TYPE_CODE, forest.DataType);
+            Assert.Equal(GroupTree.TYPE_CODE, group.DataType);
 
             var clone = group.Clone();
             Assert.Equal(typeof(Tree), clone.GetType());
@@ -189,10 +191,12 @@ namespace Raldelio.Tests {
             AddTree("pedigree_tree", "Pedigree_TREE", 711, 703, 704);
             AddTreeNode("pedigree_tree_node", "Pedigree_TREE", 704, 711);
             AddTreeNode("pedigree_tree_node", "GROUP_TREE", 701, 711);
-            // A plain tree in forest 720, whose forest moves on to forest 721.
+            // A plain tree and a transition tree in forest 720, whose forest moves on to forest 721.
             AddTree("group_tree", "TREE", 712, null, null, 720);
             AddTreeNode("group_tree_node", "TREE", 701, 712);
             Insert("transition_forest", 799, 720, 721);
+            AddTree("transition_tree", "TRANSITION_TREE", 713, null, null, 720);
+            AddTreeNode("transition_tree_node", "TRANSITION_TREE", 703, 713);
 
             Assert.Equal(new[] { 701, 702 }, Ids(GroupTree.CreateForId("710").getNodes()));
             // The parent (703) comes from the pedigree tree; the row of another kind is dropped.
@@ -200,6 +204,7 @@ namespace Raldelio.Tests {
             var plain = Tree.CreateForId("712");
             Assert.Equal(typeof(Tree), plain.GetType());
             Assert.Equal(new[] { 701, 702 }, Ids(plain.getNodes()));
+            Assert.Equal(new[] { 703, 701, 702 }, Ids(TransitionTree.CreateForId("713").getNodes()));
         }
 
         [Fact]
@@ -375,6 +380,8 @@ namespace Raldelio.Tests {
             forests.Insert(new Forest { Id = 2, SortStr = "a" });
             forests.Insert(new Forest { Id = 3, SortStr = "b" });
             Assert.Equal(new[] { 1, 3 }, Ids(forests));
+            forests.Remove(new Forest { Id = 2, SortStr = "a" });
+            Assert.Equal(new[] { 3 }, Ids(forests));
 
             var trees = new TreeList();
             Assert.True(trees.CheckOfExistenceAndInsert(new Tree { Id = 5 }));
