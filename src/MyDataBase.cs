@@ -59,7 +59,8 @@ namespace Raldelio {
         public IEnumerable<SQLiteDataReader> SQL(string sql) {
             if(conn.State != ConnectionState.Open)
                 throw new InvalidOperationException("ConnectionStateが接続中以外で " + sql + " が呼ばれた");
-            using(var reader = new SQLiteCommand(sql, conn).ExecuteReader()) {
+            using(var command = new SQLiteCommand(sql, conn))
+            using(var reader = command.ExecuteReader()) {
                 while(reader.Read())
                     yield return reader;
             }
@@ -88,7 +89,7 @@ namespace Raldelio {
             sql += " WHERE " + JoinColumn(table, column_num) + " == @data";
             if(conn.State != ConnectionState.Open)
                 throw new InvalidOperationException("ConnectionStateが接続中以外で " + sql + " が呼ばれた");
-            var command = new SQLiteCommand(sql, conn);
+            using var command = new SQLiteCommand(sql, conn);
             command.Parameters.AddWithValue("@data", data);
             using(var reader = command.ExecuteReader()) {
                 while(reader.Read())

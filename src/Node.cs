@@ -654,7 +654,8 @@ namespace Raldelio
 		public IEnumerable<Node> getAlphaBetaFromDB(Node node, TagType tagtype){
 			
 			var joyo = new SQLiteRyoboConnecter();
-
+			// The connection is closed however the walk ends.
+			try{
 			var sql_cmd = joyo.GetSqlCommand();
 			if(tagtype.Content.IndexOf("TedBla-") != -1){
 				// The table name comes from the tag content, with embedded double quotes doubled
@@ -732,8 +733,9 @@ namespace Raldelio
 					}
 				}
 			}
-			
+			}finally{
 			joyo.CloseDB();
+			}
 		}
 
 		/// <summary>
