@@ -175,10 +175,10 @@ namespace Raldelio {
                 drawMojiColor("???", 604, 820, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 drawMojiColor("???", 604, 870, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 drawMojiColor("???", 604, 920, 0, 0, "源ノ角ゴシック JP Bold", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
-                if(difence[0] >= 0 && difence[0] < 1000) {
-                    drawMojiColor(" " + spaceCalculation(difence[0], 3), 630, 820, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
-                } else if(difence[0] >= 1000) {
+                if(difence[0] >= 1000) {
                     drawMojiColor(spaceCalculation(difence[0], 4), 604, 820, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
+                } else if(difence[0] >= 0) {
+                    drawMojiColor(" " + spaceCalculation(difence[0], 3), 630, 820, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
                 }
                 if(difence[1] >= 1000) {
                     drawMojiColor(spaceCalculation(difence[1], 4), 604, 870, 0, 0, "Consolas", 50, BaseColor[0], BaseColor[1], BaseColor[2]);
