@@ -215,7 +215,7 @@ namespace Raldelio {
         // int型を０～255までの２つの数で表現する
         protected byte[] intTo2Byte(int? num) {
             if(num == null)
-                return new byte[] { (byte)0xFF, (byte)0xFF };
+                return new byte[] { 0xFF, 0xFF };
             byte[] data = new byte[2];
             data[0] = (byte)(num / 255);
             data[1] = (byte)(num % 255);
@@ -227,7 +227,7 @@ namespace Raldelio {
             if(num1 == 255 && num2 == 255)
                 return -1;
             // Inverse of intTo2Byte. Given {3, 235}, it returns 3*255 + 235 = 1000.
-            return (int)num1 * 255 + (int)num2;
+            return num1 * 255 + num2;
         }
         // チャンクデータから情報を取得する
         protected virtual void setChunkData(byte[] data) {

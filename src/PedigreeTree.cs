@@ -135,7 +135,7 @@ namespace Raldelio
 
 		protected override Tree CreateMyTypeTreeForId(string id, Forest forest)
 		{
-			return PedigreeTree.CreateForId(id.ToString(), forest);
+			return PedigreeTree.CreateForId(id, forest);
 		}
 		#endregion
 	}

@@ -406,13 +406,13 @@ namespace Raldelio
         {
             var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI);
             // When the setting is not open, the name of COLOR_NORMAL value 0 is returned instead.
-            return (bool)(setting.Open) ? Enum.GetName(typeof(COLOR_FUTSUEKI), setting.Num) : Enum.GetName(typeof(COLOR_NORMAL), 0);
+            return setting.Open ? Enum.GetName(typeof(COLOR_FUTSUEKI), setting.Num) : Enum.GetName(typeof(COLOR_NORMAL), 0);
         }
         public static int getColor1Num()
         {
             var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI_1);
             // A closed setting gives 0, which is the first palette entry.
-            return (bool)(setting.Open) ? setting.Num : 0;
+            return setting.Open ? setting.Num : 0;
         }
         public static void setColor1FromNum()
         {
@@ -426,7 +426,7 @@ namespace Raldelio
         public static int getColor2Num()
         {
             var setting = GetEnumSetting(EnumName.COLOR_FUTSUEKI_2);
-            return (bool)(setting.Open) ? setting.Num : 0;
+            return setting.Open ? setting.Num : 0;
         }
         public static void setColor2FromNum()
         {
@@ -446,22 +446,22 @@ namespace Raldelio
         }
         public static void setCustomColor(COLOR color1, COLOR color2)
         {
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)(COLOR_FUTSUEKI.Custom));
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, (int)(COLOR_FUTSUEKI_1.Custom));
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI_2, (int)(COLOR_FUTSUEKI_2.Custom));
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)COLOR_FUTSUEKI.Custom);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, (int)COLOR_FUTSUEKI_1.Custom);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_2, (int)COLOR_FUTSUEKI_2.Custom);
             Config.WriteColor("CustomColor1", color1.mycolor);
             Config.WriteColor("CustomColor2", color2.mycolor);
         }
         public static void setColor1(COLOR color)
         {
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)(COLOR_FUTSUEKI.Custom));
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, (int)(COLOR_FUTSUEKI_1.Custom));
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)COLOR_FUTSUEKI.Custom);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_1, (int)COLOR_FUTSUEKI_1.Custom);
             Config.WriteColor("CustomColor1", color.mycolor);
         }
         public static void setColor2(COLOR color)
         {
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)(COLOR_FUTSUEKI.Custom));
-            SetEnumSetting(EnumName.COLOR_FUTSUEKI_2, (int)(COLOR_FUTSUEKI_2.Custom));
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI, (int)COLOR_FUTSUEKI.Custom);
+            SetEnumSetting(EnumName.COLOR_FUTSUEKI_2, (int)COLOR_FUTSUEKI_2.Custom);
             Config.WriteColor("CustomColor2", color.mycolor);
         }
         /// <summary>

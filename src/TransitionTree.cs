@@ -149,7 +149,7 @@ namespace Raldelio
                 // id first, then the other tree's id for the forest.
                 sj.Run(new[] { Id, tree.Id });
                 foreach (var row in sj)
-                    yield return (Tree)Tree.CreateForId(row[sj.Columns.IndexFromColumn(TreeTreeTable[0], Database.COLUMN_TREE_ID)]);
+                    yield return Tree.CreateForId(row[sj.Columns.IndexFromColumn(TreeTreeTable[0], Database.COLUMN_TREE_ID)]);
             }
         }
 

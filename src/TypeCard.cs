@@ -84,7 +84,7 @@ namespace Raldelio {
                     Font font1;
                     // A tag name containing '●' switches to the bold font. The first line is sized
                     // for the longer of the first two tags.
-                    if(tags[0].DisplayStr.Count(c => (char)c == '●') > 0) {
+                    if(tags[0].DisplayStr.Count(c => c == '●') > 0) {
                         font1 = new Font("源ノ角ゴシック JP Bold", tagsFontSize(Math.Max(tags[0].DisplayStr.Count(), tags.Length == 1 ? 0 : tags[1].DisplayStr.Count())), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
                     } else {
                         font1 = new Font("源ノ角ゴシック JP Normal", tagsFontSize(Math.Max(tags[0].DisplayStr.Count(), tags.Length == 1 ? 0 : tags[1].DisplayStr.Count())), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
@@ -103,7 +103,7 @@ namespace Raldelio {
                     }
                     if(tags.Length >= 2) {
                         Font font2;
-                        if(tags[1].DisplayStr.Count(c => (char)c == '●') > 0) {
+                        if(tags[1].DisplayStr.Count(c => c == '●') > 0) {
                             font2 = new Font("源ノ角ゴシック JP Bold", tagsFontSize(tags[1].DisplayStr.Count()), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
                         } else {
                             font2 = new Font("源ノ角ゴシック JP Normal", tagsFontSize(tags[1].DisplayStr.Count()), System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);

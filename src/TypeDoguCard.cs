@@ -18,7 +18,7 @@ namespace Raldelio {
             // tags must already be assigned through setTags, otherwise this line throws.
             tags[0] = doguVars.Type1;
             if(doguVars.Type2 != null)
-                tags[1] = (Tag)doguVars.Type2;
+                tags[1] = doguVars.Type2;
             effect = doguVars.Effect;
         }
     }

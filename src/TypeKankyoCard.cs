@@ -22,7 +22,7 @@ namespace Raldelio {
             // entries.
             tags[0] = kankyoVars.Type1;
             if(kankyoVars.Type2 != null)
-                tags[1] = (Tag)kankyoVars.Type2;
+                tags[1] = kankyoVars.Type2;
             effect = kankyoVars.Effect;
         }
     }

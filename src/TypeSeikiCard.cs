@@ -18,7 +18,7 @@ namespace Raldelio {
             // tags must be non-null. Type2 is optional and leaves tags[1] unchanged when absent.
             tags[0] = vars.Type1;
             if(vars.Type2 != null)
-                tags[1] = (Tag)vars.Type2;
+                tags[1] = vars.Type2;
             effect = vars.Effect;
         }
     }

@@ -32,14 +32,14 @@ namespace Raldelio {
                 if(t != null) {
                     // Each tag goes into the first null slot. If no slot is free, FindIndex
                     // returns -1 and the assignment throws.
-                    tags[Array.FindIndex(tags, t2 => t2 == null)] = (Tag)t;
+                    tags[Array.FindIndex(tags, t2 => t2 == null)] = t;
                 }
             }
             var other_skill_vars = CardDataBase.PeroNodeToOtherSkill(id);
             if(other_skill_vars != null)
                 foreach(var t in other_skill_vars) {
                     if(t != null) {
-                        tags[Array.FindIndex(tags, t2 => t2 == null)] = (Tag)t;
+                        tags[Array.FindIndex(tags, t2 => t2 == null)] = t;
                     }
                 }
             effect = vars.Effect;

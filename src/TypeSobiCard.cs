@@ -19,7 +19,7 @@ namespace Raldelio {
             // Requires tags set beforehand. The optional second type is written only when present.
             tags[0] = sobiVars.Type1;
             if(sobiVars.Type2 != null)
-                tags[1] = (Tag)sobiVars.Type2;
+                tags[1] = sobiVars.Type2;
             effect = sobiVars.Effect;
         }
     }
