@@ -365,7 +365,6 @@ namespace Raldelio {
                 Font font1 = new Font("源ノ角ゴシック JP Bold", 36, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
 
                 RectangleF rect = new RectangleF(NameX1, NameY1 + 20, NameX2 - NameX1, NameY2 - NameY1 - 20);
-                Font font2;
                 Font font3 = new Font("源ノ角ゴシック JP Bold", 42, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
                 Font font4 = new Font("源ノ角ゴシック JP Bold", 48, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
                 Font font5 = new Font("源ノ角ゴシック JP Bold", 56, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);
@@ -377,17 +376,13 @@ namespace Raldelio {
 
                 g.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
                 if(name.Length <= 6) {
-                    font2 = font5;
-                    g.DrawString(name, font2, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
+                    g.DrawString(name, font5, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
                 } else if(name.Length <= 8) {
-                    font2 = font4;
-                    g.DrawString(name, font2, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
+                    g.DrawString(name, font4, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
                 } else if(name.Length <= 11) {
-                    font2 = font3;
-                    g.DrawString(name, font2, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
+                    g.DrawString(name, font3, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
                 } else {
-                    font2 = font1;
-                    g.DrawString(name, font2, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
+                    g.DrawString(name, font1, new SolidBrush(System.Drawing.Color.FromArgb(LineColor[0], LineColor[1], LineColor[2])), rect, strFormat);
                 }
             }
             CardImage.UnlockBits(CardImage.LockBits(new Rectangle(0, 0, CardImage.Width, CardImage.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb));
@@ -441,13 +436,10 @@ namespace Raldelio {
                     ratio = (double)CARD_HEIGHT / image.Height;
                     g.DrawImage(image, new System.Drawing.RectangleF(0, 0, (float)(image.Width * ratio), (float)(image.Height * ratio)));
                 }
-                var col = System.Drawing.Color.Empty;
                 for(int y = 0; y < (int)(image.Height * ratio); y++) {
                     for(int x = 0; x < (int)(image.Width * ratio); x++) {
                         // Rows are walked from the top, where the scaled image was drawn.
-                        var n = bmp.GetPixel(x, y);
-                        col = System.Drawing.Color.FromArgb(n.A, n.R, n.G, n.B);
-                        CardTrimmingImage.SetPixel(x, y, col);
+                        CardTrimmingImage.SetPixel(x, y, bmp.GetPixel(x, y));
                     }
                 }
             }

@@ -924,7 +924,6 @@ namespace Raldelio
 		{
 			var sorttestdata_num = 1;
 		
-			var skill_id = "";
 			SqliteQueryStringLibrary libra = new SqliteQueryStringLibrary();
 			var skill_ids = new StringList();
 			foreach(var value in libra.GetIdenticalNumber(PronounceTable.TABLE_NAME, ColumnNames.PronounceTable.TYPE_ID, PronounceTable.TYPE_ID.ToString(), ColumnNames.PronounceTable.Node_Id, this.Id.ToString()))
@@ -934,8 +933,7 @@ namespace Raldelio
 			}
 
 			var skill_datalist = new SkillDataList();
-			foreach(var _skill_id in skill_ids.Self){
-				skill_id = _skill_id;
+			foreach(var skill_id in skill_ids.Self){
 				var skill_data = (SkillData)Node.SelectForId(int.Parse(skill_id));
 				skill_datalist.Insert(skill_data);
 			}

@@ -28,8 +28,7 @@ namespace Raldelio {
         /// Every settings message box gets the "設定 - " prefix in its title.
         /// </summary>
         public static void ShowMessageDialog(string title, string content) {
-            var title_ = "設定 - " + title;
-            MessageBox.Show(content, title_);
+            MessageBox.Show(content, "設定 - " + title);
         }
     }
 }

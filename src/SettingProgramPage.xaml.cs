@@ -163,13 +163,10 @@ namespace Raldelio
         }
 
         /// <summary>
-        /// Window size comes only from the W and H settings; the collection read first is not used
-        /// here.
+        /// Window size comes only from the W and H settings.
         /// </summary>
         public static void Read()
         {
-            KeyValueConfigurationCollection settings = Config.Read();
-
             MainWindow.window.Width = Config.ReadDouble("W");
             MainWindow.window.Height = Config.ReadDouble("H");
         }

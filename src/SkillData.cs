@@ -20,8 +20,7 @@ namespace Raldelio
 		{
 			// The ids "-1" and "0" mean there is no skill, so null is returned without any lookup.
 			if ( id == "-1" || id == "0" ) return default( SkillData );//-1、0になったとき
-			var node = ( SkillData )SkillData.SelectForId(int.Parse(id));
-			return node;
+			return ( SkillData )SkillData.SelectForId(int.Parse(id));
 		}
 
 		protected override void setData(RowReader rr)

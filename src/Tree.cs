@@ -372,7 +372,7 @@ namespace Raldelio
         {
             if (CheckOfExistence(tree))
                 return false;
-            Add(tree); ;
+            Add(tree);
             return true;
         }
         /// <summary>

@@ -47,8 +47,7 @@ namespace Raldelio {
         // チャンクデータ系メソッド
         // チャンクデータを抜き出す
         protected override void setChunkData(byte[] data) {
-            int num = byte2ToInt(data[0], data[1]);
-            id = num;
+            id = byte2ToInt(data[0], data[1]);
         }
 
         // 図を描画するメソッド
