@@ -202,9 +202,9 @@ namespace Raldelio {
             text_areacolor = false;
             text_color = false;
 
-            CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardTrimmingImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardImage = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
+            CardTrimmingImage = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
         }
 
         // チャンクデータ系メソッド
@@ -246,7 +246,7 @@ namespace Raldelio {
         }
         // 画像削除
         public void resetImage() {
-            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 g.Clear(System.Drawing.Color.White);
             }
@@ -325,7 +325,7 @@ namespace Raldelio {
             // then whitening the inner area from 3 to width-4 leaves a 3-pixel border. The layer is
             // then laid over CardImage with its white pixels left transparent.
             var image = CardImage;
-            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
             CardImage = CardBase;
             using(Graphics g = Graphics.FromImage(CardBase)) {
                 g.Clear(System.Drawing.Color.White);
@@ -345,7 +345,7 @@ namespace Raldelio {
             }
         }
         protected void fillFrameRGB() {
-            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
             CardImage = CardBase;
             using(Graphics g = Graphics.FromImage(CardBase)) {
                 g.Clear(System.Drawing.Color.White);
@@ -700,8 +700,8 @@ namespace Raldelio {
             return 30 * CardDataBase.ONE_KANJI_WIDTH / 26 / (str_num / 2 + str_num % 2);
         }
         protected virtual void drawPartitionLine() {
-            drawHolizontalLineMyColor(596, GazoX1, GazoX2, 1);
-            drawHolizontalLineMyColor(652, GazoX1, GazoX2, 1);
+            drawHolizontalLineMyColor(Tag1Y, GazoX1, GazoX2, 1);
+            drawHolizontalLineMyColor(Tag2Y, GazoX1, GazoX2, 1);
         }
         /// <summary>
         /// The file must be at least 744x1040. The bitmap is disposed once copied, which frees the file.

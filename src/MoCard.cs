@@ -31,7 +31,7 @@ namespace Raldelio {
         /// <summary>
         /// 4 points are taken per MType. MType 10 leaves 128 - 40 = 88.
         /// </summary>
-        public int SkillPoint => 128 - MType * 4;
+        public int SkillPoint => MaximumPoint - MType * 4;
         public Tag SuperTag1 { get; set; }
 
         public Tag SuperTag2 { get; set; }
@@ -90,9 +90,9 @@ namespace Raldelio {
             form = "";
             user_name = "";
 
-            CardImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardBase = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
-            CardTrimmingImage = new Bitmap(744, 1040, PixelFormat.Format32bppPArgb);
+            CardImage = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
+            CardBase = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
+            CardTrimmingImage = new Bitmap(CARD_WIDTH, CARD_HEIGHT, PixelFormat.Format32bppPArgb);
         }
         // チャンクデータ系メソッド
         // チャンクデータを抜き出す
@@ -198,9 +198,9 @@ namespace Raldelio {
         /// </summary>
         public void drawStatus() {//208～480
             if(card_status && use_frame) {
-                drawFuchiMojiCenter("登場時", 564, 203, 564 + (714 - 564) / 2, 325, null, 0);
+                drawFuchiMojiCenter("登場時", FormX1, 203, FormX1 + (FormX2 - FormX1) / 2, 325, null, 0);
             } else {
-                drawMojiCenter("登場時", 564, 203, 564 + (714 - 564) / 2, 325, null, 0);
+                drawMojiCenter("登場時", FormX1, 203, FormX1 + (FormX2 - FormX1) / 2, 325, null, 0);
             }
             drawMojiCenter(MType + "型", 101, 770, 273, 0, "源ノ角ゴシック JP Normal", 30);
             drawMojiCenter(SuperNode1.NodeName, 290, 770, 462, 0, "源ノ角ゴシック JP Normal", 30);
@@ -221,7 +221,7 @@ namespace Raldelio {
             drawVerticalLineMyColor(372, 752, 946, 2);
             drawVerticalLineMyColor(396, 752, 946, 2);
 
-            drawHolizontalLineMyColor(75 + 540, GazoX1, GazoX2, 1);
+            drawHolizontalLineMyColor(75 + StatusY1, GazoX1, GazoX2, 1);
 
             using(Graphics g = Graphics.FromImage(CardImage)) {
                 Font font_man = new Font("Otakumoji F18", 4, System.Drawing.FontStyle.Regular, GraphicsUnit.Pixel);

@@ -477,9 +477,9 @@ namespace Raldelio
         /// </summary>
         public static void ChangeTheme()
         {
-            if (!ResourceKanri.Contains("TemaResources"))
+            if (!ResourceKanri.Contains(ResourceKanri.TEMA))
             {
-                ResourceKanri.Add("TemaResources", new ResourceDictionary());
+                ResourceKanri.Add(ResourceKanri.TEMA, new ResourceDictionary());
             }
 
             // Runs before the colour numbers are read so any change it makes is picked up below.
@@ -547,7 +547,7 @@ namespace Raldelio
             var backcolor = ResourceKanri.BackGround;
             // Keeps the theme background's RGB and replaces only the alpha with Opacity.
             var color = Color.FromArgb(Opacity, backcolor.R, backcolor.G, backcolor.B);
-            ResourceKanri.GetDictResource("TemaResources").Values.SetResource("MessageBackColor", color);
+            ResourceKanri.GetDictResource(ResourceKanri.TEMA).Values.SetResource("MessageBackColor", color);
         }
 
         public static void ChangeColor()

@@ -31,8 +31,8 @@ namespace Raldelio
             string[] sqlitejoin = new string[]
             {
                 JPNTreeTable[0],
-                Database.InnerJoin(TreeNodeTable, TreeTable, "tree_id", "id"),
-                Database.InnerJoin(Database.NodeTable, TreeNodeTable, "id", "destination_id"),
+                Database.InnerJoin(TreeNodeTable, TreeTable, Database.COLUMN_TREE_ID, Database.COLUMN_ID),
+                Database.InnerJoin(Database.NodeTable, TreeNodeTable, Database.COLUMN_ID, Database.COLUMN_DESTINATION_ID),
                 TreeTable.Index(Database.COLUMN_ID) + "=?",
             };
             // The connection stays open for as long as the caller keeps iterating this iterator,

@@ -129,8 +129,8 @@ namespace Raldelio
             string[] sqlitejoin = new string[]
             {
                 JPNTreeTable[0],
-                Database.InnerJoin(TreeNodeTable, TreeTable, "tree_id", "id"),
-                Database.InnerJoin(Database.NodeTable, TreeNodeTable, "id", "destination_id"),
+                Database.InnerJoin(TreeNodeTable, TreeTable, Database.COLUMN_TREE_ID, Database.COLUMN_ID),
+                Database.InnerJoin(Database.NodeTable, TreeNodeTable, Database.COLUMN_ID, Database.COLUMN_DESTINATION_ID),
                 TreeTable.Index(Database.COLUMN_ID)+"=?",
             };
             using (var sc = new SQLiteConnection3(Database.SQLITEPATH))

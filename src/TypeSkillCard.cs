@@ -84,7 +84,7 @@ namespace Raldelio {
             drawHolizontalLineMyColor(TextAreaY, GazoX1, GazoX2, 2);
         }
         protected override void fillTextAreaRGB() {
-            drawMojiColor(effect, GazoX1 + 10, 566, GazoX2 - 10, StatusY2, "源ノ角ゴシック JP Medium", 25, BaseColor[0], BaseColor[1], BaseColor[2]);
+            drawMojiColor(effect, GazoX1 + EffectMargin, 566, GazoX2 - EffectMargin, StatusY2, "源ノ角ゴシック JP Medium", 25, BaseColor[0], BaseColor[1], BaseColor[2]);
         }
     }
 }

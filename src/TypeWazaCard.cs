@@ -95,8 +95,8 @@ namespace Raldelio {
             }
         }
         protected override void drawPartitionLine() {
-            drawHolizontalLineMyColor(596, GazoX1, GazoX2, 1);
-            drawHolizontalLineMyColor(652, GazoX1, GazoX2, 1);
+            drawHolizontalLineMyColor(Tag1Y, GazoX1, GazoX2, 1);
+            drawHolizontalLineMyColor(Tag2Y, GazoX1, GazoX2, 1);
         }
         protected override void fillTextAreaRGB() {
             drawMojiColor("攻撃", 576, 754, 0, 0, "源ノ角ゴシック JP Medium", 35, BaseColor[0], BaseColor[1], BaseColor[2]);
