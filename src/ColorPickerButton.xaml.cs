@@ -12,7 +12,7 @@ namespace Raldelio {
         /// Registered under the name "MyText", and MyText itself reads and writes the text element
         /// directly rather than going through this property.
         /// </summary>
-        public static readonly DependencyProperty MyTetProperty =
+        public static readonly DependencyProperty MyTextProperty =
             DependencyProperty.Register("MyText", typeof(string), typeof(ColorPickerButton));
 
         public ColorPickerButton() {

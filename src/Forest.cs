@@ -430,7 +430,7 @@ namespace Raldelio
         {
             foreach (var resultString in TreeNodeTable)
             {
-                if (isDiprectlyList(this, resultString))
+                if (isDirectlyList(this, resultString))
                 {
                     foreach (var node in StringData.CreateNodes(resultString))
                     {
@@ -445,7 +445,7 @@ namespace Raldelio
         {
             foreach (var resultString in ForestTreeTable)
             {
-                if (isDiprectlyList(this, resultString))
+                if (isDirectlyList(this, resultString))
                 {
                     foreach (var forest in StringData.CreateForests(resultString))
                     {

@@ -273,13 +273,13 @@ namespace Raldelio
 			}
 			if(tree != null)
 			{
-				var note_and_tagtypes = node.getAlphaBeta().Self.Find(a => a.MyNode.Id == int.Parse(id)).MyTagTypes;
+				var node_and_tagtypes = node.getAlphaBeta().Self.Find(a => a.MyNode.Id == int.Parse(id)).MyTagTypes;
 				
-				foreach(var note_and_tagtype in note_and_tagtypes)
+				foreach(var node_and_tagtype in node_and_tagtypes)
 				{
-					if(note_and_tagtype.Content == "FV-Node")
+					if(node_and_tagtype.Content == "FV-Node")
 					{
-						node.Display = note_and_tagtype.SuperContent;
+						node.Display = node_and_tagtype.SuperContent;
 					}
 				}
 				node.setMyTree(tree);
@@ -626,8 +626,8 @@ namespace Raldelio
 				//2020/08/14
 				//nodeandtagtypelistにこれまで集まっているnodeたちの先にあるnodeを調べる
 				foreach(var nodeandtagtypes in nodeandtagtypelist.Read().ToList()){
-					var nodeandtagtype_nodelist2 = getAlphaBetaFromDB(nodeandtagtypes.MyNode, tagtype);
-					foreach(var node in nodeandtagtype_nodelist2){
+					var next_nodes = getAlphaBetaFromDB(nodeandtagtypes.MyNode, tagtype);
+					foreach(var node in next_nodes){
 						nodeandtagtypelist.Insert(node, tagtype);
 					}
 					// Every time a node is reached again, it gets another tag type. When an entry

@@ -103,7 +103,7 @@ namespace Raldelio
         /// <summary>
         /// シートの行 (元の id, 先の id…) が tree の行か
         /// </summary>
-        protected static bool isDiprectlyList(Tree tree, string row)
+        protected static bool isDirectlyList(Tree tree, string row)
         {
             return StringData.Cells(row)[0] == tree.Id.ToString();
         }
@@ -112,17 +112,17 @@ namespace Raldelio
         /// </summary>
         protected static bool isIndirectlyList(Tree child, Tree parent, string row)
         {
-            return isDiprectlyList(parent, row) && StringData.Cells(row).Skip(1).Contains(child.Id.ToString());
+            return isDirectlyList(parent, row) && StringData.Cells(row).Skip(1).Contains(child.Id.ToString());
         }
 
         // ノード
         public NodeList getNodes()
         {
-            NodeList nodelist2 = new NodeList();
+            NodeList nodelist = new NodeList();
             foreach (Node node in searchNodes())
                 foreach (Node nodex in node.searchParents())
-                    nodelist2.CheckOfExistenceAndInsert(nodex);
-            return nodelist2;
+                    nodelist.CheckOfExistenceAndInsert(nodex);
+            return nodelist;
         }
         protected virtual IEnumerable<Node> searchNodes()
         {
@@ -153,11 +153,11 @@ namespace Raldelio
         // 林
         public ForestList getForests()
         {
-            ForestList forestlist2 = new ForestList();
+            ForestList forestlist = new ForestList();
             foreach (Forest forest in searchForests())
                 foreach (Forest fx in forest.searchParents())
-                    forestlist2.CheckOfExistenceAndInsert(fx);
-            return forestlist2;
+                    forestlist.CheckOfExistenceAndInsert(fx);
+            return forestlist;
         }
 
         protected virtual IEnumerable<Forest> searchForests()
@@ -197,25 +197,25 @@ namespace Raldelio
         /// </summary>
         public TreeList getParentTrees()
         {
-            TreeList treelist2 = new TreeList();
+            TreeList treelist = new TreeList();
             // Forest-table results are inserted first, so they keep the earlier positions when
             // both sources return the same id.
             foreach (Tree tree in searchParentTrees(ForestTreeTable))
-                treelist2.CheckOfExistenceAndInsert(tree);
+                treelist.CheckOfExistenceAndInsert(tree);
             foreach (Tree tree in searchParentTrees(TreeTreeTable))
                 foreach (Tree treex in tree.searchMyTypeParentTrees(this))
-                    treelist2.CheckOfExistenceAndInsert(treex);
-            return treelist2;
+                    treelist.CheckOfExistenceAndInsert(treex);
+            return treelist;
         }
         public TreeList getChildTrees()
         {
-            TreeList treelist2 = new TreeList();
+            TreeList treelist = new TreeList();
             foreach (Tree tree in searchChildTrees(ForestTreeTable))
-                treelist2.CheckOfExistenceAndInsert(tree);
+                treelist.CheckOfExistenceAndInsert(tree);
             foreach (Tree tree in searchChildTrees(TreeTreeTable))
                 foreach (Tree treex in tree.searchMyTypeChildTrees(this))
-                    treelist2.CheckOfExistenceAndInsert(treex);
-            return treelist2;
+                    treelist.CheckOfExistenceAndInsert(treex);
+            return treelist;
         }
         /// <summary>
         /// The base implementation is empty on purpose, and subclasses that link trees to trees
@@ -239,17 +239,17 @@ namespace Raldelio
         /// </summary>
         protected IEnumerable<Tree> searchParentTrees(ReadOnlyCollection<string> Table)
         {
-            string[] sqlitejoin = new string[]
+            string[] columns = new string[]
             {
                 Table.Index(Database.COLUMN_REMARKS),
                 Table.Index(Database.COLUMN_TREE_ID),
             };
             using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
             {
-                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TEXT_ID + "=?", "", "", sqlitejoin, new[] { Id });
+                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TEXT_ID + "=?", "", "", columns, new[] { Id });
                 while (rr.Reader())
                 {
-                    string remarks = rr[sqlitejoin[0]];
+                    string remarks = rr[columns[0]];
                     string treeid;
                     var check = remarks.Split(Database.SEMICOLON);
                     // Presence is tested at the COLUMN_TEXT slot while the value is read at the
@@ -259,7 +259,7 @@ namespace Raldelio
                         treeid = check[Database.COLUMN_DESTINATION_ID.Int()];
                     }
                     else
-                        treeid = rr[sqlitejoin[1]];
+                        treeid = rr[columns[1]];
 
                     yield return CreateForId(treeid);
                 }
@@ -271,7 +271,7 @@ namespace Raldelio
         /// </summary>
         protected IEnumerable<Tree> searchChildTrees(ReadOnlyCollection<string> Table)
         {
-            string[] sqlitejoin2 = new string[]
+            string[] columns = new string[]
             {
                 Table.Index(Database.COLUMN_REMARKS),
                 Table.Index(Database.COLUMN_TEXT_ID),
@@ -279,19 +279,19 @@ namespace Raldelio
             };
             using (var sc = new SQLiteConnection3(Database.SQLITEPATH))
             {
-                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TREE_ID+"=?","","",sqlitejoin2, new[] { Id });
+                sc.SelectReadOnlyCollectionDefault(out RowReader rr, Table, Database.COLUMN_TREE_ID+"=?","","",columns, new[] { Id });
                 while (rr.Reader())
                 {
-                    string remarks = rr[sqlitejoin2[0]];
+                    string remarks = rr[columns[0]];
                     string textid;
-                    string end = rr[sqlitejoin2[2]];
+                    string end = rr[columns[2]];
                     var check = remarks.Split(Database.SEMICOLON);
                     if (check.HasContents(Database.COLUMN_TEXT))
                     {
                         textid = check[Database.COLUMN_DESTINATION_ID.Int()];
                     }
                     else
-                        textid = rr[sqlitejoin2[1]];
+                        textid = rr[columns[1]];
 
                     // Rows with a non-empty end value are skipped, so only links that are still
                     // open count as children; a row with no text id names no child.
