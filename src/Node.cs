@@ -273,13 +273,13 @@ namespace Raldelio
 			}
 			if(tree != null)
 			{
-				var node_and_tagtypes = node.getAlphaBeta().Self.Find(a => a.MyNode.Id == int.Parse(id)).MyTagTypes;
+				var tag_types = node.getAlphaBeta().Self.Find(a => a.MyNode.Id == int.Parse(id)).MyTagTypes;
 				
-				foreach(var node_and_tagtype in node_and_tagtypes)
+				foreach(var tag_type in tag_types)
 				{
-					if(node_and_tagtype.Content == "FV-Node")
+					if(tag_type.Content == "FV-Node")
 					{
-						node.Display = node_and_tagtype.SuperContent;
+						node.Display = tag_type.SuperContent;
 					}
 				}
 				node.setMyTree(tree);
